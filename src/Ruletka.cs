@@ -65,7 +65,7 @@ public class Ruletka : MonoBehaviour {
                     // AR is set back to 1 by each swipe, so one spin awards exactly once.
                     if (AR>0){
                         SetObg=line.GetChild(a);
-                        if (SetObg.GetComponent<RuletkaCard>().CrdTp==RuletkaCard.CardType.Faruk){
+                        if (SetObg.GetComponent<RuletkaCard>().CrdTp==RuletkaCard.CardType.Cristal){
                             glS.whatToSave[50]=(glS.GetInt(50)+SetObg.GetComponent<RuletkaCard>().Price).ToString();
                             valuesMeshs[3].transform.parent.gameObject.SetActive(true);
                             valuesMeshs[5].transform.parent.gameObject.SetActive(true);

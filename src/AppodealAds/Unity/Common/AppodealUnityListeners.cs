@@ -11,6 +11,16 @@ namespace AppodealAds.Unity.Common {
 		
 	}
 	/// <summary>
+	/// Rewarded video callbacks, the ones Reclam answers.
+	/// </summary>
+	public interface IRewardedVideoAdListener {
+		void onRewardedVideoLoaded();
+		void onRewardedVideoFailedToLoad();
+		void onRewardedVideoShown();
+		void onRewardedVideoFinished(int amount, string name);
+		void onRewardedVideoClosed();
+	}
+	/// <summary>
 	/// Each result arrives as a bare int code.
 	/// </summary>
 	public interface IPermissionGrantedListener {

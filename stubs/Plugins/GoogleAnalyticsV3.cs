@@ -1,0 +1,11 @@
+// Stand-in for the Google Analytics plug-in script (on the object tagged "gav3"): it keeps whether
+// a session runs.
+using UnityEngine;
+
+public class GoogleAnalyticsV3 : MonoBehaviour
+{
+    public bool sessionRunning;
+
+    public void StartSession() { sessionRunning = true; Debug.Log("Analytics: session started"); }
+    public void StopSession() { sessionRunning = false; Debug.Log("Analytics: session stopped"); }
+}

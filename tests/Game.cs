@@ -1,0 +1,48 @@
+// Shared start for the tests: a fresh engine, save folder and plug-in stand-ins for each test.
+using System;
+using System.IO;
+using AppodealAds.Unity.Api;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game : IDisposable
+{
+    protected readonly string Folder = Path.Combine(Path.GetTempPath(), "zombie-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected Game() { Start(1); }
+
+    /// <summary>A fresh engine with the persistent controllers for this level, started for one frame.</summary>
+    protected void Start(int level)
+    {
+        Scenes.Setup(Folder, level);
+        Host.Echo = false;
+        PlayGamesPlatform.Reset();
+        Appodeal.Reset();
+        Store.AnswerPaid(false);
+        Scenes.Controllers(level);
+        Host.Frame(1f / 30f);
+    }
+
+    /// <summary>Loads the example's battle scene, runs its first frames and taps away the level's tip window.</summary>
+    protected Battle StartBattle()
+    {
+        Host.LoadScene("GameScene");
+        Host.Frames(3, 1f / 30f);
+        foreach (GameObject tip in Scenes.Battle.Spawner.warningsaboutskils) if (tip.activeInHierarchy) Host.Click(tip);
+        return Scenes.Battle;
+    }
+
+    protected static T Find<T>(string tag) where T : class { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
+    protected static GlobalSave Save { get { return Find<GlobalSave>("GlobalSave"); } }
+    protected static LevelsEditor Editor { get { return Find<LevelsEditor>("levelEditor"); } }
+    protected string[] SlotFile(int slot) { return File.ReadAllLines(Path.Combine(Folder, "savedGames" + slot + ".gd")); }
+
+    public void Dispose()
+    {
+        Host.Clear();
+        try { Directory.Delete(Folder, true); } catch (IOException) { }
+    }
+}
