@@ -66,6 +66,14 @@ public static class Scenes
         return lc;
     }
 
+    /// <summary>The scene's camera, tagged MainCamera, looking at the origin.</summary>
+    public static Camera MainCamera()
+    {
+        GameObject cam = Obj("Main Camera", tag: "MainCamera");
+        cam.transform.position = new Vector3(0, 0, -10);
+        return cam.AddComponent<Camera>();
+    }
+
     // ---- the persistent controllers ----
     /// <summary>Makes each persistent controller whose tag is missing, as the first scene holds them.</summary>
     public static void Controllers(int level)
@@ -198,9 +206,8 @@ public static class Scenes
     public static Battle BuildBattle()
     {
         Battle b = new Battle();
-        GameObject cam = Obj("Main Camera", tag: "MainCamera");
-        cam.transform.position = new Vector3(0, 0, -10);
-        b.Camera = cam.AddComponent<Camera>();
+        b.Camera = MainCamera();
+        GameObject cam = b.Camera.gameObject;
         Obj("Ground", y: -3f, tag: "gst");
         Obj("BorderRight", x: 15f);
         Obj("BorderLeft", x: -15f);

@@ -35,6 +35,19 @@ public abstract class Game : IDisposable
         return Scenes.Battle;
     }
 
+    protected const float Dt = 1f / 30f;
+
+    /// <summary>A mouse swipe along y: down, move, up, a frame each.</summary>
+    protected static void Swipe(float fromX, float toX, float y = 360)
+    {
+        Host.MouseDown(new Vector3(fromX, y, 0));
+        Host.Frame(Dt);
+        Host.MouseMove(new Vector3(toX, y, 0));
+        Host.Frame(Dt);
+        Host.MouseUp();
+        Host.Frame(Dt);
+    }
+
     protected static T Find<T>(string tag) where T : class { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
     protected static GlobalSave Save { get { return Find<GlobalSave>("GlobalSave"); } }
     protected static LevelsEditor Editor { get { return Find<LevelsEditor>("levelEditor"); } }
@@ -42,7 +55,9 @@ public abstract class Game : IDisposable
 
     public void Dispose()
     {
+        string[] errors = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(Host.Lines, l => l.StartsWith("Exception")));
         Host.Clear();
         try { Directory.Delete(Folder, true); } catch (IOException) { }
+        Assert.True(errors.Length == 0, string.Join("\n", errors));
     }
 }

@@ -103,8 +103,16 @@ namespace UnityEngine
             MethodInfo m = FindMethod(c.GetType(), method, withArg ? 1 : 0);
             if (m == null && !withArg) m = FindMethod(c.GetType(), method, 1);
             if (m == null) return false;
-            object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
-            if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
+            try
+            {
+                object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
+            }
+            catch (TargetInvocationException e)
+            {
+                // As the engine does: the exception is logged and the frame goes on.
+                Line("Exception in " + c.GetType().Name + "." + method + ": " + e.InnerException);
+            }
             return true;
         }
         internal static bool Send(GameObject go, string method, object arg, bool withArg, bool require)
@@ -131,7 +139,10 @@ namespace UnityEngine
             while (co.stack.Count > 0)
             {
                 IEnumerator top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Line("Exception in coroutine of " + co.owner.GetType().Name + ": " + e); co.done = true; return; }
+                if (!more) { co.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waitingOn = y;
@@ -206,7 +217,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);
             copy.name = source.name + "(Clone)";
-            if (source.isPrefab) copy.activeSelf = true;
+            if (source.isPrefab) copy.selfActive = true;
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -218,7 +229,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name, true);
             go.tag = source.tag;
-            go.activeSelf = source.activeSelf;
+            go.selfActive = source.selfActive;
             map[source] = go;
             foreach (Component c in source.components)
             {

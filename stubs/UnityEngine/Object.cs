@@ -44,7 +44,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        internal bool selfActive = true;
+        public bool activeSelf { get { return selfActive; } }
         internal bool keep;
         internal bool isPrefab;
         public string tag = "Untagged";
@@ -68,7 +69,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!activeSelf) return false;
+                if (!selfActive) return false;
                 Transform p = transform.parent;
                 return p == null ? !isPrefab : p.gameObject.activeInHierarchy;
             }
@@ -77,8 +78,8 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (activeSelf == value) return;
-            activeSelf = value;
+            if (selfActive == value) return;
+            selfActive = value;
             if (value) Engine.AwakeTree(this);
         }
         public bool CompareTag(string t) { return tag == t; }
