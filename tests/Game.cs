@@ -17,13 +17,19 @@ public abstract class Game : IDisposable
     /// <summary>A fresh engine with the persistent controllers for this level, started for one frame.</summary>
     protected void Start(int level)
     {
+        Fresh(level);
+        Scenes.Controllers(level);
+        Host.Frame(1f / 30f);
+    }
+
+    /// <summary>A fresh engine and plug-in stand-ins with nothing built yet.</summary>
+    protected void Fresh(int level)
+    {
         Scenes.Setup(Folder, level);
         Host.Echo = false;
         PlayGamesPlatform.Reset();
         Appodeal.Reset();
         Store.AnswerPaid(false);
-        Scenes.Controllers(level);
-        Host.Frame(1f / 30f);
     }
 
     /// <summary>Loads the example's battle scene, runs its first frames and taps away the level's tip window.</summary>

@@ -376,12 +376,17 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             scaledTime += Time.deltaTime;
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.started && mb.enabled && !mb.destroyed && mb.gameObject.InScene && mb.gameObject.activeInHierarchy)
-                {
-                    mb.started = true;
-                    Invoke(mb, "Start", null, false);
-                }
+            // Objects made by a Start are started in the same frame, before any Update.
+            for (bool any = true; any;)
+            {
+                any = false;
+                foreach (Component c in components.ToArray())
+                    if (c is MonoBehaviour mb && !mb.started && mb.enabled && !mb.destroyed && mb.gameObject.InScene && mb.gameObject.activeInHierarchy)
+                    {
+                        mb.started = any = true;
+                        Invoke(mb, "Start", null, false);
+                    }
+            }
             Triggers();
             Mouse();
             foreach (Component c in components.ToArray())
