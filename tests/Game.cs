@@ -54,6 +54,18 @@ public abstract class Game : IDisposable
         Host.Frame(Dt);
     }
 
+    /// <summary>A one-finger swipe: began, moved, ended, a frame each.</summary>
+    protected static void TouchSwipe(float fromX, float toX, float y = 360)
+    {
+        Host.SetTouches(Host.MakeTouch(new Vector2(fromX, y), TouchPhase.Began));
+        Host.Frame(Dt);
+        Host.SetTouches(Host.MakeTouch(new Vector2(toX, y), TouchPhase.Moved));
+        Host.Frame(Dt);
+        Host.SetTouches(Host.MakeTouch(new Vector2(toX, y), TouchPhase.Ended));
+        Host.Frame(Dt);
+        Host.SetTouches();
+    }
+
     protected static T Find<T>(string tag) where T : class { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
     protected static GlobalSave Save { get { return Find<GlobalSave>("GlobalSave"); } }
     protected static LevelsEditor Editor { get { return Find<LevelsEditor>("levelEditor"); } }
