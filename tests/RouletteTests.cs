@@ -47,6 +47,7 @@ public class RouletteTests : Game
         Assert.InRange(Math.Abs(card.position.x - r.CardsSpPnts[7].position.x), 0, 0.1f);
         Assert.Equal((1000 + price).ToString(), SlotFile(1)[1]);
         Assert.Equal((price / 100 / 10f).ToString() + "k", r.valuesMeshs[2].text);
+        Assert.Equal(r.valuesMeshs[2].text, card.GetComponentInChildren<TextMesh>().text);
         Assert.True(Shown(r, 2) && Shown(r, 5));
         Assert.Equal("0", SlotFile(1)[57]);
         Assert.Equal(DateTime.Now.Year.ToString(), SlotFile(1)[51]);
@@ -60,7 +61,8 @@ public class RouletteTests : Game
     [Fact]
     public void CrystalCardsAddToCrystalsAndDoublersDoubleTheCoins()
     {
-        Ruletka r = Open(0, 15, 1, Kind.Cristal);
+        Ruletka r = Open(0, 15, 1, new[] { Kind.Cristal }.Concat(Enumerable.Repeat(Kind.Coins, 10)).ToArray());
+        Assert.All(Enumerable.Range(0, 15), i => Assert.Equal(Kind.Cristal, r.line.GetChild(i).GetComponent<RuletkaCard>().CrdTp));
         TouchSwipe(400, 600);
         Host.Run(8f);
         int price = Awarded(r).GetComponent<RuletkaCard>().Price;
@@ -85,6 +87,7 @@ public class RouletteTests : Game
         int d = Awarded(r).GetComponent<RuletkaCard>().delitel;
         Assert.Equal(new[] { "500", "670", "750" }[d - 2], SlotFile(1)[1]);
         Assert.Equal("-1/" + d, r.valuesMeshs[7].text);
+        Assert.Equal("-1/" + d, Awarded(r).GetComponentInChildren<TextMesh>().text);
         Assert.True(Shown(r, 12) && Shown(r, 9) && Shown(r, 10));
 
         RuletkaCard winBack = r.valuesMeshs[10].transform.parent.GetComponent<RuletkaCard>();
