@@ -234,6 +234,10 @@ public static class Scenes
         b.LosePanel = Obj("LosePanel", hud, active: false);
         b.EnemyTower.WhatObgsToShow = new[] { b.WinPanel, b.ReplayPanel, b.FinalPanel };
         b.PlayerTower.WhatObgsToShow = new[] { b.LosePanel };
+        // a mode's battle holds ModeType, and its start window that later shows the results
+        bool mode = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>().modchanged != "";
+        b.Results = ModeResults(hud, mode);
+        if (mode) b.EnemyTower.WhatObgsToShow[0] = b.PlayerTower.WhatObgsToShow[0] = b.Results.gameObject;
         GameObject alarm = Obj("Alarm", b.PlayerTower.transform, 2f, 0);
         Box(alarm, 3f, 4f);
         alarm.AddComponent<BuildingBehaviour>().WhatBuildingIsIt = BuildingBehaviour.BuildingType.BotAISignaler;
@@ -251,7 +255,8 @@ public static class Scenes
         gv.ZomTower = b.PlayerTower;
         gv.TimeOutSound = Clip("timeout");
         gv.WhatToDisable = new GameObject[14];
-        b.ResultPanel = gv.WhatToDisable[0] = Obj("ResultPanel", hud, active: false);
+        gv.ModeType = mode;
+        b.ResultPanel = gv.WhatToDisable[0] = b.Results.gameObject;
         for (int i = 1; i < 14; i++) gv.WhatToDisable[i] = Obj("Hud" + i, hud, active: i < 5 || i >= 10);
         gv.pauseMessage = Obj("PauseMessage", hud, active: false);
         gv.bonusObg = Obj("BonusWindow", hud, active: false);
@@ -359,6 +364,29 @@ public static class Scenes
         return b;
     }
 
+    static LeaderBordController ModeResults(Transform hud, bool mode)
+    {
+        GameObject go = Obj("ModeResults", hud, active: mode);
+        Lang(go, "");
+        LeaderBordController lb = go.AddComponent<LeaderBordController>();
+        lb.myAn = go.AddComponent<Animator>();
+        lb.myAn.enabled = false;
+        GameObject next = Obj("Continue", go.transform, 0, -3);
+        Box(next, 2f, 1f).enabled = false;
+        lb.scoremeshs = new TextMesh[9];
+        for (int i = 0; i < 9; i++) lb.scoremeshs[i] = Text("Score" + i, i == 3 ? next.transform : go.transform, 0, 3 - i * 0.5f);
+        lb.recDubObg = Obj("DoubleForAd", go.transform, 3, -3, active: false);
+        lb.deltsgod = new[] { 120, 240, 480, 100000 };
+        lb.coinsfortimesgod = new[] { 3000, 2000, 1000, 0 };
+        lb.bonusvalsgod = new[] { 10, 5, 2, 0 };
+        GameObject tap = Obj("TapZone", go.transform);
+        Box(tap, 16f, 6f).offset = new Vector2(0, 1.5f);
+        GameSpeedChanger zone = tap.AddComponent<GameSpeedChanger>();
+        zone.TapZone = true;
+        zone.clickSound = Clip("click");
+        return lb;
+    }
+
     static TowerHP Tower(string name, int type, float x, float hp)
     {
         GameObject go = Obj(name, x: x, y: -1f, tag: "Zamok");
@@ -412,4 +440,5 @@ public class Battle
     public TutorialController Tutorial;
     public TextMesh Money, Brains, Experience, Crystals, Clock, ModeName;
     public GameObject WinPanel, ReplayPanel, FinalPanel, LosePanel, ResultPanel;
+    public LeaderBordController Results;
 }

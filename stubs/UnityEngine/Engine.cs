@@ -276,6 +276,19 @@ namespace UnityEngine
             return value;
         }
 
+        /// <summary>A script's serialized fields as a scene holds them: strings "", arrays and lists empty.</summary>
+        internal static void SerializedDefaults(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null) continue;
+                    if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                    else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+        }
+
         // ---- physics ----
         internal static IEnumerable<Collider2D> ActiveColliders()
         {

@@ -87,6 +87,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();
+            if (c is MonoBehaviour) Engine.SerializedDefaults(c);
             Attach(c);
             return c;
         }
