@@ -225,6 +225,9 @@ public static class Scenes
         for (int i = 0; i < 29; i++) subtitles[i] = "Region " + (i / 5 + 1);
         Lang(b.ModeName.gameObject, subtitles);
 
+        GameObject gvObj = Obj("GlobalVars", tag: "GlobalVars");
+        GloabalVars gv = b.Vars = gvObj.AddComponent<GloabalVars>();
+
         // towers
         b.PlayerTower = Tower("PlayerBase", 0, -13f, 1000f);
         b.EnemyTower = Tower("EnemyTower", 1, 13f, 1000f);
@@ -243,8 +246,6 @@ public static class Scenes
         alarm.AddComponent<BuildingBehaviour>().WhatBuildingIsIt = BuildingBehaviour.BuildingType.BotAISignaler;
 
         // global vars
-        GameObject gvObj = Obj("GlobalVars", tag: "GlobalVars");
-        GloabalVars gv = b.Vars = gvObj.AddComponent<GloabalVars>();
         gv.EndScoreTextMesh = b.Crystals;
         gv.Pl1MonTextMesh = b.Money;
         gv.Pl1MozgiTextMesh = b.Brains;
@@ -310,7 +311,7 @@ public static class Scenes
         ai.SpawnPoints = new[] { humanSpawn0, humanSpawn1 };
         Transform rocketPoint = Obj("RocketPoint", x: 12f, y: 4f).transform;
         rocketPoint.rotation = Quaternion.Euler(0, 0, 30);
-        ai.voourgSPP = new[] { rocketPoint, Obj("SmokePoint", x: 9f, y: -2.5f).transform };
+        ai.voourgSPP = new[] { rocketPoint, Obj("SmokePoint", x: 13f, y: -2.5f).transform };
         ai.waitPromegutki = new[] { 3f, 4f, 5f, 6f, 7f };
         ai.rocketsSounds = Clips(2);
         ai.myBaseTower = b.EnemyTower;
@@ -325,7 +326,10 @@ public static class Scenes
         rocket.GetComponent<Bullet>().isrocket = true;
         rocket.GetComponent<Bullet>().fltm = 2f;
         b.SmokePrefab = Obj("SmokeCloud");
-        b.SmokePrefab.AddComponent<ParticleSystem>().startSize = 3f;
+        ParticleSystem gas = b.SmokePrefab.AddComponent<ParticleSystem>();
+        gas.startSize = 3f;
+        gas.startSpeed = 3f;
+        gas.startLifetime = 4f;
         GameObject flame = Obj("Flame", b.SmokePrefab.transform);
         Box(flame, 2f, 3f);
         flame.AddComponent<ZomKillSmoke>();

@@ -30,6 +30,14 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>Every active scene object of that name.</summary>
+        public static GameObject[] FindAll(string name)
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject go in Engine.SceneObjects()) if (go.name == name && go.activeInHierarchy) found.Add(go);
+            return found.ToArray();
+        }
+
         /// <summary>Runs one frame of the given real seconds.</summary>
         public static void Frame(float seconds) { Engine.Frame(seconds); }
         public static void Frames(int count, float seconds) { for (int i = 0; i < count; i++) Engine.Frame(seconds); }
