@@ -214,7 +214,7 @@ public static class Scenes
 
         // HUD under the camera
         Transform hud = Obj("HUD", cam.transform, 0, 0).transform;
-        hud.localPosition = new Vector3(0, 0, 10);
+        hud.localPosition = new Vector3(0, 0, 9);
         b.Money = Text("Money", hud, -7, 4.5f);
         b.Brains = Text("Brains", hud, -5, 4.5f);
         b.Experience = Text("Experience", hud, -3, 4.5f);

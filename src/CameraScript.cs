@@ -48,6 +48,7 @@ public class CameraScript : MonoBehaviour {
 				// Starts at -maxPos, which assumes the left border mirrors the right one around
 				// zero.
 				transform.position=new Vector3(-maxPos,transform.position.y,transform.position.z);
+				camLastPos=transform.position;
 				if(GloabalV.ModeType)
 				{
 					GloabalV.warningwin=true;

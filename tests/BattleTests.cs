@@ -6,17 +6,6 @@ using Xunit;
 // Jobs 17 to 21: the battle's clock and HUD, the zombies, the level's army, combat and towers.
 public class BattleTests : Game
 {
-    Battle Level(int level, string mode = "")
-    {
-        Start(level);
-        Save.whatToSave[0] = level.ToString();
-        Save.Saving();
-        Host.Frame(Dt);
-        Editor.modchanged = mode;
-        Battle b = StartBattle();
-        if (mode != "") Host.Click(b.Results.transform.FindChild("TapZone").gameObject);
-        return b;
-    }
     static ZombieBehaviour Spawn(GameObject prefab, float x)
     {
         bool human = prefab.transform.GetChild(0).CompareTag("Human");

@@ -66,6 +66,18 @@ public abstract class Game : IDisposable
         Host.SetTouches();
     }
 
+    /// <summary>The battle of a reached level (and mode), its tip window or mode start window tapped away.</summary>
+    protected Battle Level(int level, string mode = "")
+    {
+        Start(level);
+        Save.whatToSave[0] = level.ToString();
+        Save.Saving();
+        Host.Frame(Dt);
+        Editor.modchanged = mode;
+        Battle b = StartBattle();
+        if (mode != "") Host.Click(b.Results.transform.FindChild("TapZone").gameObject);
+        return b;
+    }
     protected static T Find<T>(string tag) where T : class { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
     protected static GlobalSave Save { get { return Find<GlobalSave>("GlobalSave"); } }
     protected static LevelsEditor Editor { get { return Find<LevelsEditor>("levelEditor"); } }

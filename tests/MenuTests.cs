@@ -308,7 +308,7 @@ public class MenuTests : Game
         GameObject tip = Scenes.Battle.Spawner.warningsaboutskils[3];
         Assert.True(Scenes.Battle.Vars.warningwin && tip.activeSelf);
         SharingRating rate = Builders.Clickable<SharingRating>("Rate", tip.transform, 0, 0);
-        rate.transform.position = new Vector3(rate.transform.position.x, rate.transform.position.y, -1);
+        rate.transform.position = new Vector3(rate.transform.position.x, rate.transform.position.y, -2);
         rate.rate = true;
         rate.body = "https://example.org/game";
         rate.destrob = tip;
