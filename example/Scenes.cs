@@ -257,7 +257,7 @@ public static class Scenes
         gv.TimeOutSound = Clip("timeout");
         gv.WhatToDisable = new GameObject[14];
         gv.ModeType = mode;
-        b.ResultPanel = gv.WhatToDisable[0] = b.Results.gameObject;
+        b.ResultPanel = gv.WhatToDisable[0] = mode ? b.Results.gameObject : Obj("GameOver", hud, active: false);
         for (int i = 1; i < 14; i++) gv.WhatToDisable[i] = Obj("Hud" + i, hud, active: i < 5 || i >= 10);
         gv.pauseMessage = Obj("PauseMessage", hud, active: false);
         gv.bonusObg = Obj("BonusWindow", hud, active: false);

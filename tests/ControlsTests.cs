@@ -325,10 +325,11 @@ public class ControlsTests : Game
         Assert.False(pause.warns[0].activeSelf);
 
         b.Results.gameObject.SetActive(true);
+        b.ResultPanel.SetActive(true);
         b.Vars.warningwin = true;
         Host.Frame(Dt);
         Host.Click(zone.gameObject);
-        Assert.False(b.Vars.pause || b.Vars.warningwin || b.Results.gameObject.activeSelf);
+        Assert.False(b.Vars.pause || b.Vars.warningwin || b.ResultPanel.activeSelf);
     }
 
     [Fact]
