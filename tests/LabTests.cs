@@ -110,7 +110,7 @@ public class LabTests : Game
         Assert.Equal(new[] { "2.5k", "LEVEL 3" }, new[] { lab.ScoresMesh[0].text, lab.ScoresMesh[2].text });
         Assert.Equal(10, lab.currentCharacteristic[0]);
         Host.Click(up.gameObject);
-        Assert.Equal(new[] { "500", "5", "0" }, Slots(170, 195, 58));
+        Assert.Equal(new[] { "500", "5", "3" }, Slots(170, 195, 148));
     }
 
     [Fact]
