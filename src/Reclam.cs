@@ -209,7 +209,7 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 						// expRange. In ModeType the results are rebuilt with doubleMoney 2 and
 						// thistp 2.
 						FSCounter.GetComponent<FinalScoreCounter> ().maxVals [4] *= 2;
-						FSCounter.GetComponent<FinalScoreCounter> ().levelEddtor.expRange += FSCounter.GetComponent<FinalScoreCounter> ().maxVals [4];
+						FSCounter.GetComponent<FinalScoreCounter> ().levelEddtor.expRange += FSCounter.GetComponent<FinalScoreCounter> ().maxVals [4] / 2;
 					} 
 				else 
 					{

@@ -83,6 +83,7 @@ public static class Builders
         winBack.ActiveDeactiveObgs = new[] { r.valuesMeshs[9].transform.parent.gameObject, award.gameObject, r.valuesMeshs[7].transform.parent.gameObject };
         Scenes.Box(winBack.gameObject, 2f, 1f);
         winBack.transform.localPosition = new Vector3(3, -3, 0);
+        Scenes.Box(r.valuesMeshs[9].transform.parent.gameObject, 2f, 1f).transform.localPosition = new Vector3(-3, -3, 0);
         Reclam ad = r.valuesMeshs[9].transform.parent.gameObject.AddComponent<Reclam>();
         ad.myReclamType = Reclam.reclTp.reclShowWithPlus;
         ad.FSCounter = root;

@@ -5,7 +5,7 @@ using Xunit;
 // Jobs 31 and 32: level results, hard and endless results, leaderboards.
 public class ResultsTests : Game
 {
-    static FinalScoreCounter Counter(Transform parent, bool isStats, GameObject stats)
+    internal static FinalScoreCounter Counter(Transform parent, bool isStats, GameObject stats)
     {
         FinalScoreCounter f = Builders.Clickable<FinalScoreCounter>(isStats ? "Stats" : "Chest", parent, 0, 0);
         f.IsStats = isStats;
