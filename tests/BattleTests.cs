@@ -123,6 +123,11 @@ public class BattleTests : Game
         Assert.StartsWith("WAVE 4 ARMY TO KILL: 45", b.ModeName.text);
         Assert.StartsWith("02:1", b.Clock.text);
         Assert.Equal("9", SlotFile(1)[150]);
+        UpgradesInGame brains = Scenes.Obj("Brains").AddComponent<UpgradesInGame>();
+        brains.requiredExp = 1000;
+        brains.Error2 = Scenes.Text("Price", null).gameObject;
+        Host.Frame(Dt);
+        Assert.Equal(1100f, brains.requiredExp);
 
         b.EnemyTower.THP -= 300;
         Host.Frame(Dt);
@@ -218,6 +223,23 @@ public class BattleTests : Game
         Assert.Equal(2, humans.Count(h => !h.boss));
         Assert.Equal(2, humans.Count(h => h.boss));
         Assert.False(b.Vars.BaseHpIsMax);
+    }
+
+    [Fact]
+    public void ZombiesAtTheTowerRaiseTheArmysCap()
+    {
+        Battle b = Level(2);
+        b.Vars.MaxPlMozgi = 2;
+        b.PlayerTower.THP = b.EnemyTower.THP = 1e9f;
+        Host.Run(12f);
+        int Regular() { return GameObject.FindGameObjectsWithTag("Human").Count(h => !h.GetComponent<ZombieBehaviour>().boss); }
+        Assert.Equal(2, Regular());
+        ZombieBehaviour guard = Spawn(b.ZombiePrefab, 12.5f);
+        Host.Frame(Dt);
+        guard.MyHP = 1e9f;
+        guard.Speed = 0;
+        Host.Run(25f);
+        Assert.InRange(Regular(), 5, 7);
     }
 
     [Fact]
