@@ -1,12 +1,11 @@
 // Stand-in for the engine's Transform: 2D with depth. World position, rotation about z and scale
 // compose through the parents; setting position or parent keeps the world placement.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -21,14 +20,12 @@ namespace UnityEngine
             get { return new Vector3(0, 0, Wrap(localAngle)); }
             set { localAngle = Wrap(value.z); }
         }
-        public Quaternion localRotation { get { return Quaternion.Euler(0, 0, localAngle); } set { localAngle = Wrap(value.eulerAngles.z); } }
-        public Vector3 eulerAngles { get { return new Vector3(0, 0, Wrap(WorldAngle)); } }
         public Quaternion rotation
         {
             get { return Quaternion.Euler(0, 0, WorldAngle); }
             set { localAngle = Wrap(value.eulerAngles.z - (parentT == null ? 0 : parentT.WorldAngle)); }
         }
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
@@ -82,8 +79,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform Find(string n) { return FindChild(n); }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void Translate(Vector3 v)
         {
