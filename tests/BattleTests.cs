@@ -192,9 +192,7 @@ public class BattleTests : Game
     [Fact]
     public void TheArmyComesByRegionUnderItsCapWithBossesAndRockets()
     {
-        Start(2);
-        Host.LoadScene("GameScene");
-        Battle b = Scenes.Battle;
+        Battle b = LoadBattle(2);
         GameObject regional = Host.MakePrefab((GameObject)Object.Instantiate(Human(b, 0)));
         b.Spawner.AllZombiePrefabs[0] = regional;
         b.Vars.MaxPlMozgi = 2;

@@ -335,9 +335,7 @@ public class ControlsTests : Game
     [Fact]
     public void TheTutorialShowsOneHintAtATimeUntilItsContinueButton()
     {
-        Start(0);
-        Host.LoadScene("GameScene");
-        Battle b = Scenes.Battle;
+        Battle b = LoadBattle(0);
         TutorialController tc = b.Tutorial;
         tc.Podskazki = Enumerable.Range(0, 3).Select(i => Scenes.Obj("Hint" + i, active: false)).ToArray();
         TutoriakStrelki next = null, go = null;
@@ -400,9 +398,7 @@ public class ControlsTests : Game
     [Fact]
     public void TheTutorialPansToTheSpawnerAndBack()
     {
-        Start(0);
-        Host.LoadScene("GameScene");
-        Battle b = Scenes.Battle;
+        Battle b = LoadBattle(0);
         b.Tutorial.PodskazkaNumber = 5;
         b.Spawner.gameObject.SetActive(false);
         Host.Run(12f);

@@ -32,6 +32,14 @@ public abstract class Game : IDisposable
         Store.AnswerPaid(false);
     }
 
+    /// <summary>A fresh engine at this level with the example's battle scene loaded, not yet run.</summary>
+    protected Battle LoadBattle(int level)
+    {
+        Start(level);
+        Host.LoadScene("GameScene");
+        return Scenes.Battle;
+    }
+
     /// <summary>Loads the example's battle scene, runs its first frames and taps away the level's tip window.</summary>
     protected Battle StartBattle()
     {
