@@ -166,7 +166,7 @@ public static class Scenes
         zb.expColected = Pickup("Experience", 2);
         zb.cristCollected = Pickup("Crystal", 1);
         zb.kamikadzeExpl = new[] { Explosion("KamikazeBlast", botType, 0) };
-        zb.bullet = Projectile("Shot");
+        zb.bullet = Projectile("Shot", 8f, botType);
         Prefab(container);
         return zb;
     }
@@ -301,7 +301,6 @@ public static class Scenes
             Unit("Knight", 1, ZombieBehaviour.botSposobnost.pexotinec, 200, 20, 0.7f, 1.0f, 20).transform.parent.gameObject,
             Unit("Gunner", 1, ZombieBehaviour.botSposobnost.dalnoboisik, 150, 15, 0.6f, 6f, 25).transform.parent.gameObject,
         };
-        foreach (GameObject k in kinds) k.GetComponentInChildrenOfPrefab().bullet.GetComponent<Bullet>().BuletBotType = 1;
         ai.AllZombiePrefabs = new GameObject[20];
         for (int i = 0; i < 20; i++) ai.AllZombiePrefabs[i] = kinds[i % 5];
         ai.CurZombiePrefabs = new GameObject[5];
@@ -325,16 +324,16 @@ public static class Scenes
         GameObject rocket = Projectile("Rocket", -8f, 1);
         rocket.GetComponent<Bullet>().isrocket = true;
         rocket.GetComponent<Bullet>().fltm = 2f;
-        b.SmokePrefab = Obj("SmokeCloud");
-        ParticleSystem gas = b.SmokePrefab.AddComponent<ParticleSystem>();
+        GameObject smoke = Obj("SmokeCloud");
+        ParticleSystem gas = smoke.AddComponent<ParticleSystem>();
         gas.startSize = 3f;
         gas.startSpeed = 3f;
         gas.startLifetime = 4f;
-        GameObject flame = Obj("Flame", b.SmokePrefab.transform);
+        GameObject flame = Obj("Flame", smoke.transform);
         Box(flame, 2f, 3f);
         flame.AddComponent<ZomKillSmoke>();
-        Prefab(b.SmokePrefab);
-        ai.voorugenie = new[] { rocket, b.SmokePrefab, Gun("AntiAirGun0", b.EnemyTower.transform, -1f, 3f), Gun("AntiAirGun1", b.EnemyTower.transform, 0f, 4f) };
+        Prefab(smoke);
+        ai.voorugenie = new[] { rocket, smoke, Gun("AntiAirGun0", b.EnemyTower.transform, -1f, 3f), Gun("AntiAirGun1", b.EnemyTower.transform, 0f, 4f) };
         gv.bspai = ai;
         gv.whatSriptsToEnable = new MonoBehaviour[] { ai };
 
@@ -422,11 +421,6 @@ public static class Scenes
         z.maxRotVal = 80f;
         return go;
     }
-
-    static ZombieBehaviour GetComponentInChildrenOfPrefab(this GameObject prefab)
-    {
-        return prefab.transform.GetChild(0).GetComponent<ZombieBehaviour>();
-    }
 }
 
 /// <summary>The battle scene's main parts, for the example's report and the tests.</summary>
@@ -437,7 +431,7 @@ public class Battle
     public GloabalVars Vars;
     public TowerHP PlayerTower, EnemyTower;
     public BotCreater Creator;
-    public GameObject ZombiePrefab, SmokePrefab;
+    public GameObject ZombiePrefab;
     public Transform[] ZombieSpawns;
     public BotSpawnerAI Spawner;
     public BuildingCreate Building;
