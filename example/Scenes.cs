@@ -124,11 +124,7 @@ public static class Scenes
         if (GameObject.FindGameObjectWithTag("Achivements") == null)
             Obj("Achievements", tag: "Achivements").AddComponent<Achieves>().ErrorMessage = Message("Sign-in error");
         if (GameObject.FindGameObjectWithTag("gav3") == null)
-        {
-            GameObject go = Obj("Analytics", tag: "gav3");
-            go.AddComponent<GoogleAnalyticsV3>();
-            UnityEngine.Object.DontDestroyOnLoad(go);
-        }
+            Obj("Analytics", tag: "gav3").AddComponent<GoogleAnalyticsV3>();
     }
 
     // ---- units ----

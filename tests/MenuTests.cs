@@ -249,6 +249,10 @@ public class MenuTests : Game
         Assert.Equal(new[] { false, true, true, true }, cc.LCtrls.Select(o => o.activeSelf));
         Assert.Equal("12.3k", cc.valuesObgs[0].text);
         Assert.Equal("15", cc.valuesObgs[1].text);
+        GoogleAnalyticsV3 gav = Find<GoogleAnalyticsV3>("gav3");
+        Host.LoadScene("Map");
+        Host.Frame(Dt);
+        Assert.True(gav.sessionRunning);
     }
     static void Editor_PlayerIsPlaing(GameObject editorPrefab) { editorPrefab.GetComponent<LevelsEditor>().PlayerIsPlaing = true; }
 
