@@ -62,6 +62,7 @@ public class BattleTests : Game
         b.Vars.magnitActivated = b.Vars.doublecoinsact = true;
         Host.Run(59f);
         Assert.True(b.Vars.magnitmark.activeSelf && b.Vars.doubcoinmark.activeSelf);
+        Assert.Equal("00:00", b.Clock.text);
         Host.Run(1.5f);
         Assert.False(b.Vars.magnitActivated || b.Vars.doublecoinsact || b.Vars.magnitmark.activeSelf);
 

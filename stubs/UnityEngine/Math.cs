@@ -96,7 +96,7 @@ namespace UnityEngine
         public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
+        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven) + 0f; } // + 0f: -0 becomes 0
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
     }
 
