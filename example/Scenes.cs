@@ -262,7 +262,8 @@ public static class Scenes
         gv.SpeedOfGame = 1f;
         gv.MaxPlMozgi = 5;
         gv.PlMoney = 100;
-        gv.MinsInGame = 1f;
+        // a level's countdown is 1:59; a mode's hidden one runs an hour, past every time bracket
+        gv.MinsInGame = mode ? 59f : 1f;
         gv.SecondsInGame = 59f;
         gv.charChangeObgs = new[] { Prefab(Obj("RageMark")), Prefab(Obj("CurseMark")) };
         gv.UnitsMaks = new GameObject[2];

@@ -97,16 +97,16 @@ public class BattleTests : Game
     {
         Battle b = Level(2, "GOD");
         Assert.True(b.Vars.ModeType);
+        Assert.Equal(1000f, b.EnemyTower.THP);
         Host.Run(2f);
         Assert.Equal("00:02", b.Clock.text);
-        b.Vars.dopmin = 1;
-        b.Vars.dopsec = 0;
-        Host.Frame(Dt);
-        Assert.Equal(17, Editor.CurrentLevel);
+        b.PlayerTower.THP = b.EnemyTower.THP = 1000000;
+        Host.Run(146f);
+        Assert.Equal("02:30", b.Clock.text);
+        Assert.Equal(20, Editor.CurrentLevel);
         b.Vars.dopmin = 7;
         Host.Frame(Dt);
-        Assert.Equal(17, Editor.CurrentLevel);
-        Assert.Equal(1000f, b.EnemyTower.THP);
+        Assert.Equal(20, Editor.CurrentLevel);
     }
 
     [Fact]
