@@ -45,6 +45,7 @@ public class LangChange : MonoBehaviour {
             {
                 case TouchPhase.Began:
                     startPos = touch.position;
+                    swipeValue = 0;
                     break;
 
 

@@ -59,6 +59,7 @@ public class SnowGenerator : MonoBehaviour {
                 switch (FD.phase) {
                     case TouchPhase.Began:
                         spos = FD.position;
+                        swipeValue = 0;
                         // Right half raises, left half lowers emission by 10; limits keep maxemis
                         // at about 300 or below and minemis at 40 or above.
                         if (spos.x > Screen.width / 2) {

@@ -74,6 +74,16 @@ public abstract class Game : IDisposable
         Host.SetTouches();
     }
 
+    /// <summary>A one-finger tap: began, ended, a frame each.</summary>
+    protected static void TouchTap(float x, float y = 360)
+    {
+        Host.SetTouches(Host.MakeTouch(new Vector2(x, y), TouchPhase.Began));
+        Host.Frame(Dt);
+        Host.SetTouches(Host.MakeTouch(new Vector2(x, y), TouchPhase.Ended));
+        Host.Frame(Dt);
+        Host.SetTouches();
+    }
+
     /// <summary>The battle of a reached level (and mode), its tip window or mode start window tapped away.</summary>
     protected Battle Level(int level, string mode = "")
     {

@@ -277,6 +277,12 @@ public class MenuTests : Game
         Swipe(900, 500);
         Host.Run(1f);
         Assert.True(sg.ps.startColor.r > 0.9f);
+        TouchSwipe(900, 500);
+        Host.Run(1f);
+        TouchTap(100);
+        Host.Run(1f);
+        Assert.Equal(290f, sg.minemis);
+        Assert.True(sg.ps.startColor.r < 0.7f);
         Host.LoadScene("GameScene");
         Host.Frame(Dt);
         Assert.False(sg.ps.gameObject.activeSelf);

@@ -120,7 +120,9 @@ public class ProgressTests : Game
         Assert.Null((UnityEngine.Object)GameObject.Find("SwipeHint"));
         Swipe(700, 500);
         Assert.Equal(0, Editor.LangNum);
-        Swipe(500, 700);
+        TouchSwipe(500, 700);
+        Assert.Equal(1, Editor.LangNum);
+        TouchTap(600);
         Assert.Equal(1, Editor.LangNum);
         Swipe(500, 560);
         Assert.Equal(1, Editor.LangNum);
