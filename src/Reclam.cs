@@ -214,7 +214,8 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 				else 
 					{
 					FSCounter.GetComponentInParent<LeaderBordController>().doubleMoney=2;
-					FSCounter.GetComponentInParent<LeaderBordController>().SetWinTime(0,2);
+					GloabalVars glv = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
+					FSCounter.GetComponentInParent<LeaderBordController>().SetWinTime(Mathf.RoundToInt(glv.dopmin*60 + glv.dopsec),2);
                     gs.whatToSave[170] = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>().expRange2.ToString();
 					gs.Saving();
 					}

@@ -136,6 +136,25 @@ public class ServicesTests : Game
     }
 
     [Fact]
+    public void AWatchedVideoPaysAHardModeWinAgainForItsOwnTime()
+    {
+        Battle b = Level(2, "GOD");
+        AdLoader();
+        Reclam doubler = Ad(Reclam.reclTp.reclShowBut, Scenes.Obj("AdOffer", b.Results.transform, 3, -3).transform, 0, 0);
+        doubler.FSCounter = b.Results.scoremeshs[3].gameObject;
+        int coins = Editor.expRange;
+        b.Vars.PlExperience = 420; b.Vars.dopmin = 3; b.Vars.dopsec = 0;
+        b.EnemyTower.THP = 0;
+        Host.Frames(2, Dt);
+        Assert.Equal(coins + 2720, Editor.expRange);
+        doubler.transform.position += new Vector3(0, 0, -1);
+        Host.Frame(Dt);
+        Host.Click(doubler.gameObject);
+        Assert.Equal(coins + 2 * 2720, Editor.expRange);
+        Assert.Equal("180", SlotFile(1)[205]);
+    }
+
+    [Fact]
     public void BonusVideosGiveMagnetDoubleCoinsOrMoneyOnce()
     {
         Battle b = Level(2);
