@@ -96,7 +96,8 @@ namespace UnityEngine
         public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven) + 0f; } // + 0f: -0 becomes 0
+        // + 0f turns -0 into 0, which prints as "0" as on the engine's runtime
+        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven) + 0f; }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
     }
 
