@@ -18,6 +18,7 @@ public class Expl : MonoBehaviour {
     private GameSounds GmSounds;
     private GloabalVars glbl;
     private float procent, atackRadius;
+    private float poisDamageAdd, poisDurationAdd, poisSpeedAdd;
 
     // Use this for initialization
     void Start() {
@@ -35,11 +36,11 @@ public class Expl : MonoBehaviour {
             if (!CanPoison) {
                 ExplYron += upgrKoefs[1] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + 2 + SaveNumber2 * (glbl.ModeType ? 1 : 0));
             } else {
-                // Poison upgrades change the prefab's component itself, so later copies
-                // instantiated from poisObgect carry the raised values.
-                poisObgect.GetComponent<Poison>().PoisonDamage += upgrKoefs[1] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + 2 + SaveNumber2 * (glbl.ModeType ? 1 : 0));
-                poisObgect.GetComponent<Poison>().poisoinDuration += upgrKoefs[3] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + SaveNumber2 * (glbl.ModeType ? 1 : 0));
-                poisObgect.GetComponent<Poison>().PoisSpeed += upgrKoefs[2] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + 3 + SaveNumber2 * (glbl.ModeType ? 1 : 0));
+                // Poison upgrades are kept here and added to each poison this blast makes, so the
+                // poisObgect prefab keeps its own values.
+                poisDamageAdd = upgrKoefs[1] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + 2 + SaveNumber2 * (glbl.ModeType ? 1 : 0));
+                poisDurationAdd = upgrKoefs[3] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + SaveNumber2 * (glbl.ModeType ? 1 : 0));
+                poisSpeedAdd = upgrKoefs[2] * GlSv.GetInt(SaveNumber * (glbl.ModeType ? 0 : 1) + 3 + SaveNumber2 * (glbl.ModeType ? 1 : 0));
             }
         }
         GmSounds.PlaySound(ExplSound, ExplVolume);
@@ -49,9 +50,9 @@ public class Expl : MonoBehaviour {
         atackRadius = Mathf.Abs(GetComponent<CircleCollider2D>().radius * transform.localScale.x);
     }
     void OnTriggerEnter2D(Collider2D smb) {
-        // Falloff uses only x distances, taken as absolute values: at radius 2 and a gap of 0.5,
-        // procent = 0.75. A zero radius divides by zero.
-        procent = (atackRadius - Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(smb.transform.position.x))) / atackRadius;
+        // Falloff uses only the x distance: at radius 2 and a gap of 0.5, procent = 0.75. A zero
+        // radius divides by zero.
+        procent = (atackRadius - Mathf.Abs(transform.position.x - smb.transform.position.x)) / atackRadius;
         if (procent < 0f) {
             procent = 0f;
         }
@@ -62,6 +63,9 @@ public class Expl : MonoBehaviour {
                 GameObject hj = Instantiate(poisObgect, transform.position, transform.rotation) as GameObject;
                 hj.transform.parent = smb.transform.GetChild(0);
                 hj.transform.localPosition = new Vector3(0f, 0f, -3f);
+                hj.GetComponent<Poison>().PoisonDamage += poisDamageAdd;
+                hj.GetComponent<Poison>().poisoinDuration += poisDurationAdd;
+                hj.GetComponent<Poison>().PoisSpeed += poisSpeedAdd;
             }
             smb.GetComponentInParent<ZombieBehaviour>().MyHP -= Mathf.RoundToInt(ExplYron * procent);
         }

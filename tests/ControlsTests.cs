@@ -171,8 +171,17 @@ public class ControlsTests : Game
         gas.poisObgect = poison.gameObject;
         float hp = b.EnemyTower.THP;
         Object.Instantiate(gas.gameObject, b.EnemyTower.transform.FindChild("BATZZamok").position, Quaternion.identity);
-        Host.Frames(3, Dt);
-        Assert.Equal(new[] { 5 + 10f * 3, 1 + 0.5f * 4, 4 + 1f * 2 }, new[] { poison.PoisonDamage, poison.PoisSpeed, poison.poisoinDuration });
+        foreach (float x in new[] { -3f, 3f })
+        {
+            ZombieBehaviour human = ((GameObject)Object.Instantiate(b.Spawner.AllZombiePrefabs[0], new Vector3(x, -2.5f, 0), Quaternion.Euler(0, 0, 180))).GetComponentInChildren<ZombieBehaviour>();
+            human.Speed = 0; human.MyHP = 1e6f;
+            Host.Frame(Dt);
+            Object.Instantiate(gas.gameObject, human.transform.FindChild("BATZ").position, Quaternion.identity);
+            Host.Frames(2, Dt);
+            Poison made = human.GetComponentInChildren<Poison>();
+            Assert.Equal(new[] { 5 + 10f * 3, 1 + 0.5f * 4, 4 + 1f * 2 }, new[] { made.PoisonDamage, made.PoisSpeed, made.poisoinDuration });
+        }
+        Assert.Equal(5f, poison.PoisonDamage);
         Assert.Equal(hp, b.EnemyTower.THP);
     }
 
