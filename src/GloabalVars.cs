@@ -85,17 +85,9 @@ public class GloabalVars : MonoBehaviour
             // Endless levels start at 2, so the saved wave count is offset by 2; HUD shows
             // CurrentLevel - 1 as the wave number.
             YrEd.CurrentLevel = GlobSaver.GetInt(168) + 2;
-            MaxPlMozgi = GlobSaver.GetInt(169) + 5;
-            // The saved endless play time is stored as total seconds; split it back into minutes
-            // and seconds, e.g. 130 becomes 2 and 10.
-            dopmin = Mathf.Floor(GlobSaver.GetFloat(192) / 60);
-            dopsec = GlobSaver.GetFloat(192) - (dopmin * 60);
-            // Wave kill target grows 30% per wave, rounded to a multiple of 5: wave at level 2
-            // needs 20, level 3 gives 26 rounded to 25, level 4 gives 33.8 rounded to 35.
-            wavekil = Mathf.RoundToInt(20*Mathf.Pow(1.3f,YrEd.CurrentLevel - 2)/5)*5;
-            fabricing.GetComponent<BuildingCreate>().Recount( GlobSaver.GetInt(193), GlobSaver.GetInt(194));
             // A fresh endless run (no waves cleared) wipes the endless slots 148..194, sets
-            // 195..204 to "2" and clears 207 before saving.
+            // 195..204 to "2" and clears 207 before saving, and reads them back before the run's
+            // values are taken from them.
             if (YrEd.CurrentLevel == 2)
             {
                 for (int i = 148; i < 195; i++)
@@ -108,7 +100,17 @@ public class GloabalVars : MonoBehaviour
                 }
                 GlobSaver.whatToSave[207] = "0";
                 GlobSaver.Saving();
+                GlobSaver.ReadData();
             }
+            MaxPlMozgi = GlobSaver.GetInt(169) + 5;
+            // The saved endless play time is stored as total seconds; split it back into minutes
+            // and seconds, e.g. 130 becomes 2 and 10.
+            dopmin = Mathf.Floor(GlobSaver.GetFloat(192) / 60);
+            dopsec = GlobSaver.GetFloat(192) - (dopmin * 60);
+            // Wave kill target grows 30% per wave, rounded to a multiple of 5: wave at level 2
+            // needs 20, level 3 gives 26 rounded to 25, level 4 gives 33.8 rounded to 35.
+            wavekil = Mathf.RoundToInt(20*Mathf.Pow(1.3f,YrEd.CurrentLevel - 2)/5)*5;
+            fabricing.GetComponent<BuildingCreate>().Recount( GlobSaver.GetInt(193), GlobSaver.GetInt(194));
         }
         
         

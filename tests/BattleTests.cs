@@ -149,11 +149,13 @@ public class BattleTests : Game
         Save.whatToSave[150] = "9";
         Save.whatToSave[199] = "5";
         Save.whatToSave[207] = "300";
+        Save.whatToSave[169] = "7"; Save.whatToSave[192] = "130"; Save.whatToSave[193] = "2";
         Save.Saving();
         Battle b = Level(2, "ENDLESS");
         Assert.Equal(2, Editor.CurrentLevel);
         Assert.Equal(new[] { "0", "2", "0" }, new[] { SlotFile(1)[150], SlotFile(1)[199], SlotFile(1)[207] });
         Assert.Equal(1000f, b.PlayerTower.THP);
+        Assert.Equal(new[] { 5f, 0f, 1f }, new[] { b.Vars.MaxPlMozgi, b.Vars.dopmin, b.Building.InfAboutBuildings[1] });
     }
 
     [Fact]
