@@ -60,14 +60,14 @@ public class SuperPower : MonoBehaviour {
 				if(enableTableType){
 					c = 0;
 					// Finds a free slot by stepping c down by 2 whenever a child already sits at x
-					// == c. With no children the loop never runs, and emtyPos keeps its earlier
-					// value.
+					// == c, and checking every child again from the first after each step.
 					for(int i=0; i < powerSpPoint.childCount; i++){
 						if(powerSpPoint.GetChild(i).localPosition.x == c){
 							c -= 2;
+							i = -1;
 						}
-						emtyPos = c;
 					}
+					emtyPos = c;
 				}
 				
 				obg = Instantiate(powerToCreate, powerSpPoint.position, powerSpPoint.rotation) as GameObject;				

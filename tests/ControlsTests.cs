@@ -196,16 +196,17 @@ public class ControlsTests : Game
         skull.enableTableType = true;
         skull.powerToCreate = Scenes.Prefab(Scenes.Obj("Skull"));
         skull.powerSpPoint = Scenes.Obj("Skulls", x: -10f).transform;
-        b.Vars.PlExperience = 1000;
+        b.Vars.PlExperience = 2000;
         Host.Frame(Dt);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
+            if (i == 2) Object.Destroy(skull.powerSpPoint.GetChild(0).gameObject);
             Host.Click(e.gameObject);
             Host.Click(skull.gameObject);
             Host.Run(10.5f);
         }
         Assert.Equal(new[] { 0f, -2f, -4f }, Enumerable.Range(0, 3).Select(i => skull.powerSpPoint.GetChild(i).localPosition.x).OrderByDescending(x => x));
-        Assert.Equal(1000 - 100 - 170 - 289, b.Vars.PlExperience);
+        Assert.Equal(2000 - 100 - 170 - 289 - 491, b.Vars.PlExperience);
         Host.Click(e.gameObject);
         Host.Click(cancel.gameObject);
         Assert.False(panel.activeSelf);
