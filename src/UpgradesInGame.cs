@@ -51,20 +51,21 @@ public class UpgradesInGame : MonoBehaviour {
 
 	void MyMouseDown(){
 		if (magnetactivator || brainparkactivator || doublecact) {
-			// Affordability counts level and global crystals together. Payment, however, comes
-			// whole from one pool: level crystals when they cover the full price, otherwise global
-			// crystals.
+			// Affordability counts level and global crystals together. Payment comes from level
+			// crystals when they cover the full price; otherwise they are spent first and global
+			// crystals pay the rest.
 			if ((YrE.cristals + GloVa.Cristals) >= requiredExp) {
 				// Magnet and double coins can each be bought only while inactive. Brain pack can
 				// be bought repeatedly.
 				if (brainparkactivator || (magnetactivator && !GloVa.magnitActivated) || (doublecact && !GloVa.doublecoinsact)) {
-										if (!GloVa.TutorialIsOver) {
+										if (!GloVa.TutorialIsOver && TCt.PodskazkaNumber < TCt.Podskazki.Length - 1) {
 												TCt.PodskazkaNumber += 1;
 										}
 										if ((YrE.cristals - requiredExp) >= 0) {
 												YrE.cristals -= Mathf.RoundToInt (requiredExp);
 										} else {
-												GloVa.Cristals -= Mathf.RoundToInt (requiredExp);
+												GloVa.Cristals -= Mathf.RoundToInt (requiredExp) - YrE.cristals;
+												YrE.cristals = 0;
 										}
 										
 										if (magnetactivator) {
@@ -126,7 +127,8 @@ public class UpgradesInGame : MonoBehaviour {
 		}
 
 		else if (GloVa.PlExperience >= requiredExp) {
-			if (!GloVa.TutorialIsOver) {
+			// The hint stops at the last one, as the tutorial arrows do.
+			if (!GloVa.TutorialIsOver && TCt.PodskazkaNumber < TCt.Podskazki.Length - 1) {
 				TCt.PodskazkaNumber += 1;
 						}
 			GloVa.PlExperience -= Mathf.RoundToInt (requiredExp);

@@ -269,7 +269,7 @@ public class ControlsTests : Game
         int money = b.Vars.PlMoney;
         Host.Click(pack.gameObject);
         Assert.Equal(money + 2000, b.Vars.PlMoney);
-        Assert.Equal(new[] { 1, -1 }, new[] { Editor.cristals, b.Vars.Cristals });
+        Assert.Equal(new[] { 0, 0 }, new[] { Editor.cristals, b.Vars.Cristals });
 
         b.Vars.PlExperience = 1200;
         b.Vars.MaxPlMozgi = 20;
@@ -366,6 +366,9 @@ public class ControlsTests : Game
         Assert.True(b.Building.BuildingToCreate.activeSelf);
         Assert.Equal(new[] { 160, 1, 20 }, b.Building.InfAboutBuildings);
         Assert.Equal(2, tc.PodskazkaNumber);
+        int brains = b.Vars.MaxPlMozgi;
+        Host.Click(Upgrade(b, "Brains", -2, 100).gameObject);
+        Assert.Equal(new[] { 2, brains + 5 }, new[] { tc.PodskazkaNumber, b.Vars.MaxPlMozgi });
         Host.Frame(Dt);
         Host.Click(go.gameObject);
         Assert.True(b.Vars.TutorialIsOver);
