@@ -36,8 +36,11 @@ public class WeatherController : MonoBehaviour {
         if (opc.WeatherSimulateEn) {
             if (Time.timeScale!=0) {
                 if (weath.Count > 0 ) {
-                    if (weath[weath.Count-1] != null && !weath[weath.Count - 1].GetComponent<AudioSource>().isPlaying) {
-                        weath[weath.Count - 1].GetComponent<AudioSource>().Play();
+                    // Every live effect keeps its sound playing; only the newest one fades.
+                    for (int i = 0; i < weath.Count; i++) {
+                        if (weath[i] != null && !weath[i].GetComponent<AudioSource>().isPlaying) {
+                            weath[i].GetComponent<AudioSource>().Play();
+                        }
                     }
 
                     // Real-time timers: dividing by timeScale undoes game speed; the timeScale of
@@ -49,7 +52,10 @@ public class WeatherController : MonoBehaviour {
                         weath[weath.Count - 1].GetComponent<ParticleSystem>().emissionRate -= 1 * (weathendtimer % 2) * Random.Range(0, 2);
                         if (weath[weath.Count - 1].GetComponent<ParticleSystem>().emissionRate < 2) {
                             Destroy(weath[weath.Count - 1]);
-                            for (int i = 0; i < weath.Count; i++) {
+                            // A destroyed object reads as null only from the frame's end, so the
+                            // faded one is taken off the list here.
+                            weath.RemoveAt(weath.Count - 1);
+                            for (int i = weath.Count - 1; i >= 0; i--) {
                                 if (weath[i] == null) {
                                     weath.RemoveAt(i);
                                 }

@@ -431,7 +431,9 @@ public class ControlsTests : Game
         GameObject rain = Scenes.Obj("Rain");
         rain.AddComponent<AudioSource>();
         rain.AddComponent<ParticleSystem>().emissionRate = 3;
-        w.WeatherObgs = new[] { Scenes.Prefab(rain), Scenes.Prefab(rain), Scenes.Prefab(rain), Scenes.Prefab(rain) };
+        GameObject wind = Scenes.Prefab((GameObject)Object.Instantiate(Scenes.Prefab(rain)));
+        wind.name = "Wind";
+        w.WeatherObgs = new[] { rain, wind, rain, wind };
         w.weathSounds = new[] { Scenes.Clip("rain", 30), Scenes.Clip("wind", 30), Scenes.Clip("rain", 30), Scenes.Clip("wind", 30) };
         w.cardinals = Scenes.Obj("Cardinals").transform;
         Scenes.Obj("West", w.cardinals, -10, 5);
@@ -452,8 +454,8 @@ public class ControlsTests : Game
         Find<GameSounds>("SoundsInGame").ASSSvol = 0.3f;
         Weather(b);
         Host.Run(21f);
-        GameObject rain = Host.FindAll("Rain(Clone)").Last();
-        Assert.NotNull(rain);
+        GameObject rain = Host.FindAll("Rain(Clone)").Last(), wind = Named("Wind(Clone)");
+        Assert.NotNull(wind);
         Assert.True(rain.GetComponent<AudioSource>().isPlaying && rain.GetComponent<AudioSource>().mute);
         Assert.Equal(0.3f, rain.GetComponent<AudioSource>().volume);
         b.Vars.pause = true;
@@ -461,7 +463,10 @@ public class ControlsTests : Game
         Assert.False(rain.GetComponent<AudioSource>().isPlaying);
         b.Vars.pause = false;
         Host.Run(170f);
-        Assert.True(rain == null);
+        Assert.True(rain == null && wind == null);
+        b.Vars.pause = true;
+        Host.Frame(Dt);
+        b.Vars.pause = false;
         Find<OptionsControlller>("OptinosController").WeatherSimulateEn = false;
         Host.Run(200f);
         Assert.Null(Named("Rain(Clone)"));
