@@ -214,8 +214,9 @@ public class ZombieBehaviour : MonoBehaviour
 				}
 				if(botType==0){
 				if(GlVar.IiarostZombie){
-					// c is a one-shot latch: the buff or curse applies once while the flag is on
-					// and resets when the flag goes off, so it never stacks frame by frame.
+					// c is a one-shot latch: the buff or curse applies once while the flag is on;
+					// when the flag goes off speed, attack speed and damage go back and c resets,
+					// so it never stacks.
 					if(c>0){
 					MyHP=MyHP+MyHP*GlVar.charChangeRange;
 					Speed=Speed+Speed*GlVar.charChangeRange;
@@ -227,6 +228,11 @@ public class ZombieBehaviour : MonoBehaviour
 					c=0;
 					}
 				}else{
+					if(c==0){
+					Speed=Speed/(1+GlVar.charChangeRange);
+					atacSpeed=atacSpeed/(1+GlVar.charChangeRange);
+					Yron=Yron/(1+GlVar.charChangeRange);
+					}
 					Destroy(prokl);
 					c=1;
 				}
@@ -243,6 +249,11 @@ public class ZombieBehaviour : MonoBehaviour
 						c=0;
 					}
 				}else{
+					if(c==0){
+					Speed=Speed/(1-GlVar.charChangeRange);
+					atacSpeed=atacSpeed/(1-GlVar.charChangeRange);
+					Yron=Yron/(1-GlVar.charChangeRange);
+					}
 					Destroy(prokl);
 					c=1;
 				}
@@ -294,6 +305,8 @@ public class ZombieBehaviour : MonoBehaviour
 				AtackSoundVolume=stVol/3f;
 			}else if(GlVar.PlMozgi>15){
 				AtackSoundVolume=stVol/2f;
+			}else{
+				AtackSoundVolume=stVol;
 			}
 
 			if(VragIsNear==false && ZamokIsNear==false){

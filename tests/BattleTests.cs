@@ -377,17 +377,18 @@ public class BattleTests : Game
         ZombieBehaviour zombie = Spawn(b.ZombiePrefab, -4f);
         ZombieBehaviour human = Spawn(Human(b, 3), 4f);
         Host.Frame(Dt);
-        float speed = zombie.Speed, humanHp = human.MyHP;
+        float speed = zombie.Speed, humanHp = human.MyHP, humanDamage = human.Yron;
         b.Vars.charChangeRange = 0.5f;
         b.Vars.IiarostZombie = b.Vars.ProklHuman = true;
         Host.Frames(3, Dt);
         Assert.Equal(speed * 1.5f, zombie.Speed, 3);
         Assert.Equal(humanHp * 0.5f, human.MyHP, 3);
         Assert.NotNull(zombie.transform.FindChild("BATZ").GetChild(0).FindChild("RageMark(Clone)"));
-        b.Vars.IiarostZombie = false;
+        b.Vars.IiarostZombie = b.Vars.ProklHuman = false;
         Host.Frames(2, Dt);
         Assert.Null(zombie.transform.FindChild("BATZ").GetChild(0).FindChild("RageMark(Clone)"));
-        Assert.Equal(speed * 1.5f, zombie.Speed, 3);
+        Assert.Equal(speed, zombie.Speed, 3);
+        Assert.Equal(humanDamage, human.Yron, 3);
 
         GameObject poison = Scenes.Obj("Poison", zombie.transform.FindChild("BATZ").GetChild(0));
         Poison p = poison.AddComponent<Poison>();
