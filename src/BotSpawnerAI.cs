@@ -559,8 +559,8 @@ public class BotSpawnerAI : MonoBehaviour {
 		gsgsgs.PlaySound(rocketsSounds[0], 2);
 		
 		// Levels above 6 and ENDLESS get the requested weapon; levels 4..6 always queue rockets
-		// and treat gas as flamethrower; levels 1..3 get rockets only. Reserved salvos are capped
-		// at 4.
+		// and treat gas as flamethrower; levels 1..3 get rockets only. A rocket request starts a
+		// salvo when none is flying, else it waits in the reserve, which is capped at 4.
 		if (YrovenEditor.CurrentLevel > 6 || YrovenEditor.modchanged == "ENDLESS"){
 		
 	if (whatTp == "rockets"){	// Запуск ракет.
@@ -568,8 +568,9 @@ public class BotSpawnerAI : MonoBehaviour {
 		
 		
 		if (rokzapas < 4){
-			curRockets = 16;
-			rokzapas++;
+			if (curRockets == 0)
+				curRockets = 16;
+			else rokzapas++;
 		}
 		
 			}
@@ -602,8 +603,9 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 			
 			if (rokzapas < 4){
-			curRockets = 16;
-			rokzapas++;
+			if (curRockets == 0)
+				curRockets = 16;
+			else rokzapas++;
 		}
 			
 			if (whatTp == "firegun" || whatTp == "gas")
@@ -625,8 +627,9 @@ public class BotSpawnerAI : MonoBehaviour {
 		else if (YrovenEditor.CurrentLevel > 0 || YrovenEditor.modchanged == "ENDLESS"){
 			
 			if (rokzapas < 4){
-			curRockets = 16;
-			rokzapas++;
+			if (curRockets == 0)
+				curRockets = 16;
+			else rokzapas++;
 		}
 			
 		}

@@ -224,6 +224,7 @@ public class BattleTests : Game
         Assert.Equal(2, humans.Count(h => !h.boss));
         Assert.Equal(2, humans.Count(h => h.boss));
         Assert.False(b.Vars.BaseHpIsMax);
+        Assert.Equal(16, Find<AudioSource>("SoundsInGame").oneShots.Count(s => s.Key == b.Spawner.rocketsSounds[1]));
     }
 
     [Fact]
