@@ -38,8 +38,9 @@ public class Mulritouch : MonoBehaviour {
 										hit.transform.gameObject.SendMessage ("MyMouseDown", SendMessageOptions.DontRequireReceiver);//Вызывает функцию myMouseDown
 								}
 								break;
-						// A touch that is held still without moving sends drag; a moving touch
-						// sends nothing.
+						// A held touch sends drag whether it keeps still or moves, as a held
+						// mouse button does.
+						case TouchPhase.Moved:
 						case TouchPhase.Stationary:
 								if (hit.collider != null) {
 										hit.transform.gameObject.SendMessage ("MyMouseDrag", SendMessageOptions.DontRequireReceiver);//Вызывает функцию myMouseDrag

@@ -193,6 +193,19 @@ public class BattleTests : Game
     }
 
     [Fact]
+    public void ATouchHeldOnTheCreatorQueuesEvenWhenItMoves()
+    {
+        Battle b = StartBattle();
+        Vector2 at = Camera.main.WorldToScreenPoint(b.Creator.transform.position);
+        Host.SetTouches(Host.MakeTouch(at, TouchPhase.Began));
+        Host.Frame(Dt);
+        Host.SetTouches(Host.MakeTouch(at + new Vector2(4, 0), TouchPhase.Moved));
+        Host.Run(0.5f);
+        Host.SetTouches();
+        Assert.Equal(3, b.Vars.botCreateQueue);
+    }
+
+    [Fact]
     public void TheArmyComesByRegionUnderItsCapWithBossesAndRockets()
     {
         Battle b = LoadBattle(2);
