@@ -118,7 +118,8 @@ public class BotCreater : MonoBehaviour {
 			}
 			GmSounds.PlaySound(ZMSpAudio[1], 1f);
 			//Clon
-			Instantiate(ZombiePrefabs[Random.Range(0, ZombiePrefabs.Length)], spPoints[Random.Range(0, spPoints.Length)].position,spPoints[Random.Range(0, spPoints.Length)].rotation);
+			int sp = Random.Range(0, spPoints.Length);
+			Instantiate(ZombiePrefabs[Random.Range(0, ZombiePrefabs.Length)], spPoints[sp].position,spPoints[sp].rotation);
 			// Remembers the first creator that spawned; a spawn from any other creator clears
 			// MonotonCreateUnits.
 			if(GLll.stClick == 0)

@@ -225,9 +225,9 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 			
 			
-		// Dead targets leave null entries that are removed here; after a removal the next entry
-		// shifts into index i and is checked on the next frame.
-		for (int i =0; i < Targs.Count; i++){
+		// Dead targets leave null entries that are removed here, from the end so that none is
+		// skipped.
+		for (int i = Targs.Count - 1; i >= 0; i--){
 			
 			if (Targs[i] == null){
 				
@@ -513,9 +513,9 @@ public class BotSpawnerAI : MonoBehaviour {
 			if (tp == 0){
 				// Bosses bypass this cap and are not counted in createdUnits.
 				if (createdUnits < maxAmountOfUnitsInScene){ //вычисляет макс кол-во ботов на сцене, спавнит их
-					// Position and rotation come from two separate random picks, so they can
-					// belong to different points.
-					Instantiate (CurZombiePrefabs[NumInMas], SpawnPoints [Random.Range (0, SpawnPoints.Length)].position, SpawnPoints [Random.Range (0, SpawnPoints.Length)].rotation);
+					// Position and rotation come from the same randomly picked point.
+					int sp = Random.Range (0, SpawnPoints.Length);
+					Instantiate (CurZombiePrefabs[NumInMas], SpawnPoints [sp].position, SpawnPoints [sp].rotation);
 					
 					createdUnits ++;
 					
@@ -528,7 +528,8 @@ public class BotSpawnerAI : MonoBehaviour {
 				
 				
 				GameObject BatlBo;
-				BatlBo = Instantiate (CurZombiePrefabs[NumInMas], SpawnPoints [Random.Range (0, SpawnPoints.Length)].position, SpawnPoints [Random.Range (0, SpawnPoints.Length)].rotation) as GameObject; // босс.
+				int sp = Random.Range (0, SpawnPoints.Length);
+				BatlBo = Instantiate (CurZombiePrefabs[NumInMas], SpawnPoints [sp].position, SpawnPoints [sp].rotation) as GameObject; // босс.
 				
 				// Bosses are 1.5x larger (the child "Corpse" too), with 3x HP, 1.5x attack speed,
 				// 2x damage and 3x experience.

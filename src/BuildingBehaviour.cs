@@ -43,7 +43,7 @@ public class BuildingBehaviour : MonoBehaviour {
 			if (WhatBuildingIsIt == BuildingType.BotAISignaler){ // Если рядом долго много людей, наносим урон башне.
 
 			
-			for (int i =0; i < Targs.Count; i++){
+			for (int i = Targs.Count - 1; i >= 0; i--){
 			
 			if (Targs[i] == null){
 				

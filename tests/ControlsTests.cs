@@ -452,6 +452,7 @@ public class ControlsTests : Game
         b.PlayerTower.THP = b.EnemyTower.THP = 1e9f;
         Find<OptionsControlller>("OptinosController").SoundsEnable = false;
         Find<GameSounds>("SoundsInGame").ASSSvol = 0.3f;
+        Host.Seed(2); // its first roll brings rain and wind together
         Weather(b);
         Host.Run(21f);
         GameObject rain = Host.FindAll("Rain(Clone)").Last(), wind = Named("Wind(Clone)");
