@@ -182,7 +182,8 @@ public class LeaderBordController : MonoBehaviour {
 		if (YrEd.modchanged=="GOD")
 			{
 			// secs picks the first time bracket whose limit is above val. If val is beyond every
-			// bracket it stays 0.
+			// bracket it takes the last, slowest one.
+			secs=deltsgod.Length-1;
 			for(int i=0; i<deltsgod.Length; i++)
 				{
 					if(val<deltsgod[i])

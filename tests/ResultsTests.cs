@@ -142,6 +142,13 @@ public class ResultsTests : Game
         Host.Frames(2, Dt);
         Assert.Equal("100", SlotFile(1)[205]);
         Assert.Equal(new[] { "01:40", "02:30" }, new[] { b.Results.scoremeshs[0].text, b.Results.scoremeshs[6].text });
+        b = Level(2, "GOD");
+        coins = Editor.expRange;
+        b.Vars.PlExperience = 70;
+        b.Vars.dopmin = 2000;
+        b.EnemyTower.THP = 0;
+        Host.Frames(2, Dt);
+        Assert.Equal(coins + 70, Editor.expRange);
 
         ModButton board = Builders.Clickable<ModButton>("Board", b.Results.transform, 5, 2);
         board.boardShower = true;
