@@ -107,14 +107,15 @@ public class Ruletka : MonoBehaviour {
                         // release.
                         swipeValue=0;
                         
-                        // Local time of this spin, stored together with the tries left in a single
-                        // save.
-                        glS.whatToSave[51]=(System.DateTime.Now.Year).ToString();
-                        glS.whatToSave[52]=(System.DateTime.Now.Month).ToString();
-                        glS.whatToSave[53]=(System.DateTime.Now.Day).ToString();
-                        glS.whatToSave[54]=(System.DateTime.Now.Hour).ToString();
-                        glS.whatToSave[55]=(System.DateTime.Now.Minute).ToString();
-                        glS.whatToSave[56]=(System.DateTime.Now.Second).ToString();
+                        // Local time of this spin, read once and stored together with the tries
+                        // left in a single save.
+                        System.DateTime now=System.DateTime.Now;
+                        glS.whatToSave[51]=(now.Year).ToString();
+                        glS.whatToSave[52]=(now.Month).ToString();
+                        glS.whatToSave[53]=(now.Day).ToString();
+                        glS.whatToSave[54]=(now.Hour).ToString();
+                        glS.whatToSave[55]=(now.Minute).ToString();
+                        glS.whatToSave[56]=(now.Second).ToString();
                         glS.whatToSave[57]=(popitok).ToString();
                         glS.Saving();
                         AR=0;
@@ -150,6 +151,7 @@ public class Ruletka : MonoBehaviour {
             switch (T.phase){
             case TouchPhase.Began:
                 startPos=T.position;
+                swipeValue=0;
                 break;
             case TouchPhase.Moved:
                 swipeValue=T.position.x-startPos.x;

@@ -56,6 +56,10 @@ public class RouletteTests : Game
         Swipe(800, 600);
         Host.Run(8f);
         Assert.Equal((1000 + price).ToString(), SlotFile(1)[1]);
+        TouchSwipe(800, 600);
+        r.popitok = 1;
+        TouchTap(640);
+        Assert.Equal(1, r.popitok);
     }
 
     [Fact]
