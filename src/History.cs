@@ -95,8 +95,10 @@ public class History : MonoBehaviour {
                 }
                 else
                 {
-                    // Waits about 2 real seconds after the last character, then loads the next
-                    // scene, or shows the marker when there is no StartScene above.
+                    // Waits about 2 real seconds after the last character (not counting while time
+                    // stands still), then loads the next scene, or shows the marker when there is
+                    // no StartScene above.
+                    if (Time.timeScale != 0)
                     wdt += Time.deltaTime/Time.timeScale;
                     if (wdt > 2)
                     {
@@ -135,6 +137,7 @@ public class History : MonoBehaviour {
                     }
                     else
                     {
+                        if (Time.timeScale != 0)
                         wdt += Time.deltaTime / Time.timeScale;
                         if (wdt > 2)
                         {
@@ -173,6 +176,7 @@ public class History : MonoBehaviour {
                         }
                         else
                         {
+                            if (Time.timeScale != 0)
                             wdt += Time.deltaTime / Time.timeScale;
                             if (wdt > 2)
                             {

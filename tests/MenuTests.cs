@@ -77,6 +77,9 @@ public class MenuTests : Game
         Assert.Equal("click", h.GetComponent<AudioSource>().clip.name);
         Host.Run(0.4f);
         Assert.Equal("Hi\nyo", h.GetComponent<TextMesh>().text);
+        Time.timeScale = 0;
+        Host.Frame(Dt);
+        Time.timeScale = 1;
         Host.Run(1.5f);
         Assert.False(h.lmarker.activeSelf);
         Host.Run(0.7f);
