@@ -21,6 +21,8 @@ public class GlobalSave : MonoBehaviour{
         // expects, so older files gain new entries; the loop ends with slot 1 as the active path.
         for (int i = 3; i > 0; i--)
         {
+            // Each slot starts from the defaults, so it takes no values from the slot before.
+            Array.Copy(myPrefab.whatToSave, whatToSave, whatToSave.Length);
             bool fileExists = File.Exists(Application.persistentDataPath + "/savedGames" + i.ToString() + ".gd");
             if (!fileExists)
             {

@@ -25,7 +25,7 @@ public class ReigionsChange : MonoBehaviour {
 				if (Input.GetKeyDown(KeyCode.Escape)){
 					MainMap.SetActive(false);
 					myRegion.SetActive(true);
-                    if (LevEd.maxLevel==0){
+                    if (LevEd.maxLevel==0 && podskaski.Length>0){
                         podskaski[0].SetActive(true);
                         podskaski[1].SetActive(false);
                     }

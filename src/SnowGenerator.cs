@@ -49,7 +49,7 @@ public class SnowGenerator : MonoBehaviour {
                     FF -= new Color(0, 0, Time.deltaTime, 0) * coef;
                 }
                 else {
-                    FF += new Color(0f, 0f, Time.deltaTime) * coef;
+                    FF += new Color(0f, 0f, Time.deltaTime, 0f) * coef;
                 }
                 cldtm = 0f;
             }
