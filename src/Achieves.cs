@@ -8,9 +8,9 @@ public class Achieves : MonoBehaviour {
 
 	private GlobalSave gs;
 	private Vector3 InicPos;
-	private bool sv;
-	private int ididid=0;
-	private int cdls;
+	private bool isNew;
+	private int idCount=0;
+	private int storedCount;
 
 	// Use this for initialization
 	void Start () {
@@ -19,16 +19,16 @@ public class Achieves : MonoBehaviour {
 		// Save slots 68 to 107 hold unlocked achievement ids, with "0" marking an empty slot.
 		for(int i=0;i<40;i++){
 			if(gs.saves[i+68]!="0"){
-				ididid+=1;
+				idCount+=1;
 			}
 		}
-		achivIds=new string[ididid];
+		achivIds=new string[idCount];
 		for(int i=0;i<achivIds.Length;i++){
 			if(gs.saves[i+68]!="0"){
 			achivIds[i]=gs.saves[i+68];
 			}
 		}
-		cdls=achivIds.Length;
+		storedCount=achivIds.Length;
 		InicilisationInMyGame();
 
 		DontDestroyOnLoad(this);
@@ -86,17 +86,18 @@ public class Achieves : MonoBehaviour {
 
 	
 	public void SetAchivInMyGame(string name){
-		sv=true;
-		// Only the first cdls slots are checked for duplicates; new ids append at slot 68+cdls.
-		for(int i=0;i<cdls;i++){
+		isNew=true;
+		// Only the first storedCount slots are checked for duplicates; new ids append at slot
+		// 68+storedCount.
+		for(int i=0;i<storedCount;i++){
 				if(gs.whatToSave[i+68]==name){
-				sv=false;
+				isNew=false;
 				}
 			}
-			if(sv){
-			gs.whatToSave[cdls+68]=name;
+			if(isNew){
+			gs.whatToSave[storedCount+68]=name;
 			gs.Saving();
-			cdls+=1;
+			storedCount+=1;
 
 				}
 

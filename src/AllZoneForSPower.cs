@@ -10,33 +10,33 @@ public class AllZoneForSPower : MonoBehaviour {
 	public Camera cam;
 	public BotSpawnerAI btspawner;
 	private Vector3 spPos;
-	private TutorialController TuCttt;
-    private GloabalVars GGBB;
+	private TutorialController TutCtrl;
+    private GloabalVars GlobVar;
     void Start () {
-        TuCttt = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
-        GGBB = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
+        TutCtrl = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
+        GlobVar = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
 	}
 	void Update () {
 		if (Input.touchCount > 0) {
            for (int i = 0; i < Input.touchCount; i++){
 			// A zero-direction ray tests only the touched point; a hit counts whenever the
 			// collider's object has the same name as this one.
-			RaycastHit2D hrf = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.touches[i].position), Vector2.zero);
+			RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.touches[i].position), Vector2.zero);
                 if (Input.touches[i].phase == TouchPhase.Began){
-				if (hrf.collider != null && hrf.transform.name==transform.name){
+				if (hit.collider != null && hit.transform.name==transform.name){
 					transform.parent.gameObject.SetActive(false);
 					spPos = cam.ScreenToWorldPoint(Input.touches[i].position);
 				    // Spawns at the touch's x and y but keeps the zone's own z.
 				    Instantiate(PoWeR,new Vector3(spPos.x,spPos.y,transform.position.z),transform.rotation);
-				    if (!GGBB.TutorialIsOver){
-				    	TuCttt.PodskazkaNumber += 1;
+				    if (!GlobVar.TutorialIsOver){
+				    	TutCtrl.PodskazkaNumber += 1;
 				    	// Once the tutorial counter passes 5, the bot spawner is removed.
-				    	if (TuCttt.PodskazkaNumber > 5){
+				    	if (TutCtrl.PodskazkaNumber > 5){
 				    		Destroy(btspawner.gameObject);
 				    	}
 				    }
-				    if (!GGBB.superPowerUsed)
-				        GGBB.superPowerUsed = true;
+				    if (!GlobVar.superPowerUsed)
+				        GlobVar.superPowerUsed = true;
 				    MyCreaterPower.startCountKD = true;
 				}
 			}
@@ -48,14 +48,14 @@ public class AllZoneForSPower : MonoBehaviour {
 				transform.parent.gameObject.SetActive(false);
 				spPos = cam.ScreenToWorldPoint(Input.mousePosition);
 				Instantiate(PoWeR,new Vector3(spPos.x,spPos.y,transform.position.z),transform.rotation);
-				if (!GGBB.TutorialIsOver){
-			    	TuCttt.PodskazkaNumber += 1;
-			    	if (TuCttt.PodskazkaNumber > 5){
+				if (!GlobVar.TutorialIsOver){
+			    	TutCtrl.PodskazkaNumber += 1;
+			    	if (TutCtrl.PodskazkaNumber > 5){
 			    		Destroy(btspawner.gameObject);
 			    	}
 			    }
-			    if (!GGBB.superPowerUsed)
-			        GGBB.superPowerUsed = true;
+			    if (!GlobVar.superPowerUsed)
+			        GlobVar.superPowerUsed = true;
 				MyCreaterPower.startCountKD = true;
 			}
         }

@@ -10,7 +10,7 @@ public class BotCreater : MonoBehaviour {
 	public GloabalVars GB;
 	public int cost;
 	private GameSounds GmSounds;
-	private GloabalVars GLll;
+	private GloabalVars GlobVar;
 	public int MyNumber;
 	public float WaitPromegutok;
 	private float StartWaitPromegutok;
@@ -31,7 +31,7 @@ public class BotCreater : MonoBehaviour {
 		StartWaitPromegutok = WaitPromegutok;
 		TC = GameObject.FindGameObjectWithTag ("TutorialController").GetComponent<TutorialController> ();
 		GmSounds = GameObject.FindGameObjectWithTag ("SoundsInGame").GetComponent<GameSounds> ();
-		GLll = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
+		GlobVar = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
 		myAnim = GetComponentInChildren<Animator> ();
 		// Animation speed is the inverse of the wait, so one animation cycle lasts one spawn
 		// delay; a wait of 2 gives speed 0.5.
@@ -78,7 +78,7 @@ public class BotCreater : MonoBehaviour {
 				}
 	}
 	void Update () {
-		if(!GLll.TutorialIsOver)
+		if(!GlobVar.TutorialIsOver)
 		{
 			// During the tutorial only one zombie may wait in the shared queue.
 			maxQueue = 1;
@@ -122,13 +122,13 @@ public class BotCreater : MonoBehaviour {
 			Instantiate(ZombiePrefabs[Random.Range(0, ZombiePrefabs.Length)], spPoints[sp].position,spPoints[sp].rotation);
 			// Remembers the first creator that spawned; a spawn from any other creator clears
 			// MonotonCreateUnits.
-			if(GLll.stClick == 0)
+			if(GlobVar.stClick == 0)
 			{
-				GLll.stClick = MyNumber;
+				GlobVar.stClick = MyNumber;
 			}
-			else if(GLll.stClick != MyNumber)
+			else if(GlobVar.stClick != MyNumber)
 			{
-				GLll.MonotonCreateUnits = false ;
+				GlobVar.MonotonCreateUnits = false ;
 			}
 			/* Minusing queue count and setting default wait time to 
 			 * start procces. After queue == 0, start will be stoped

@@ -14,7 +14,7 @@ public class BotSpawnerAI : MonoBehaviour {
 	public Transform[] voourgSPP;		  // координаты спавна спец юнитов
 	public float[] waitPromegutki;		  // интервалы создания ботов
 	
-	private GameSounds gsgsgs;
+	private GameSounds GmSounds;
 	private int maxWaveNum; // переменная для определения максимального количества волн в уровне.
 
 	private LevelsEditor YrovenEditor;
@@ -95,7 +95,7 @@ public class BotSpawnerAI : MonoBehaviour {
 		YrovenEditor = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
 		
 		
-		gsgsgs = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
+		GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
 		mmus = GameObject.FindGameObjectWithTag("MusicInGame").GetComponent<AudioSource>();
 		
 		
@@ -325,11 +325,11 @@ public class BotSpawnerAI : MonoBehaviour {
 				// Roll 0..29: with a big crowd and no smoke, 21..29 gives gas, else flamethrower;
 				// otherwise 13..29 gives rockets when none are queued, 4..12 flamethrower, 0..3
 				// gas if no smoke exists.
-				int num = Random.Range(0, 30);
+				int roll = Random.Range(0, 30);
 
 				if (Targs.Count > 14 && GameObject.Find ("Smoke") == null){
 
-					if (num > 20)
+					if (roll > 20)
 						
 						activarevoorug("gas");
 					
@@ -339,13 +339,13 @@ public class BotSpawnerAI : MonoBehaviour {
 					
 				}
 
-				else if (num > 12 && rokzapas == 0)
+				else if (roll > 12 && rokzapas == 0)
 
 						activarevoorug("rockets");
 
 					else
 
-						if (num > 3)
+						if (roll > 3)
 
 							activarevoorug("firegun");
 						
@@ -424,7 +424,7 @@ public class BotSpawnerAI : MonoBehaviour {
 				
 				curRockets--;
 					
-					gsgsgs.PlaySound(rocketsSounds[1], 2);
+					GmSounds.PlaySound(rocketsSounds[1], 2);
 					
 					rctimer = 0;
 				}
@@ -557,7 +557,7 @@ public class BotSpawnerAI : MonoBehaviour {
 
 	private void activarevoorug(string whatTp){ // активация спец юнитов
 		
-		gsgsgs.PlaySound(rocketsSounds[0], 2);
+		GmSounds.PlaySound(rocketsSounds[0], 2);
 		
 		// Levels above 6 and ENDLESS get the requested weapon; levels 4..6 always queue rockets
 		// and treat gas as flamethrower; levels 1..3 get rockets only. A rocket request starts a

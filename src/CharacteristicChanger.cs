@@ -10,7 +10,7 @@ public class CharacteristicChanger : MonoBehaviour {
 	
 	private GloabalVars GLB;
 	
-	private GlobalSave GlSvave;
+	private GlobalSave GlSv;
 
 	public int SvNymber;	// Все данные на 1 скилл
 	public int SvNymber2;
@@ -31,15 +31,15 @@ public class CharacteristicChanger : MonoBehaviour {
 		
 		
 		
-		GlSvave = GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
+		GlSv = GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
 		
-		GlSvave.ReadData();
+		GlSv.ReadData();
 		
 		
 		// ModeType chooses the save slot: SvNymber2 when true, SvNymber otherwise; range upgrades
 		// sit 2 slots further on.
-		ChangerDuration += UC[0] * GlSvave.GetInt(SvNymber * ( GLB.ModeType ? 0 : 1) + SvNymber2 * ( GLB.ModeType ? 1 : 0)); // сверяет данные и сумирует с данными умолчания (0 данные)
-		ChangeRange += UC[1] * GlSvave.GetInt(SvNymber * ( GLB.ModeType ? 0 : 1) + 2 + SvNymber2 * ( GLB.ModeType ? 1 : 0));		// -//-
+		ChangerDuration += UC[0] * GlSv.GetInt(SvNymber * ( GLB.ModeType ? 0 : 1) + SvNymber2 * ( GLB.ModeType ? 1 : 0)); // сверяет данные и сумирует с данными умолчания (0 данные)
+		ChangeRange += UC[1] * GlSv.GetInt(SvNymber * ( GLB.ModeType ? 0 : 1) + 2 + SvNymber2 * ( GLB.ModeType ? 1 : 0));		// -//-
 		
 		// Lifetime is scaled by SpeedOfGame, matching the blink start below.
 		Destroy (transform.parent.gameObject, ChangerDuration * GLB.SpeedOfGame); // уничтожение самого себя в конце действия способности.

@@ -8,12 +8,12 @@ public class ColectiongEXP : MonoBehaviour {
 	private GloabalVars GV;
 	private bool colected;
 	private int c = 1;
-	private TutorialController TuuuuCt;
+	private TutorialController TutCtrl;
 	// Use this for initialization
 	void Start () {
 		GV = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
 		GmSounds = GameObject.FindGameObjectWithTag ("SoundsInGame").GetComponent<GameSounds> ();
-		TuuuuCt = GameObject.FindGameObjectWithTag ("TutorialController").GetComponent<TutorialController> ();
+		TutCtrl = GameObject.FindGameObjectWithTag ("TutorialController").GetComponent<TutorialController> ();
 		// Lifetime grows with game speed.
 		Destroy (gameObject, 10f * GV.SpeedOfGame);
 	}
@@ -81,7 +81,7 @@ public class ColectiongEXP : MonoBehaviour {
 		/* Объект само уничтожается, если окончилась игра или 
 		   * после обучения чтобы меньше грузить систему.
 		   */
-		if(GV.GameIsOver || TuuuuCt.PodskazkaNumber == 11)
+		if(GV.GameIsOver || TutCtrl.PodskazkaNumber == 11)
 		{
 			Destroy(gameObject);
 		}
@@ -90,7 +90,7 @@ public class ColectiongEXP : MonoBehaviour {
 	void OnDestroy(){
 		// Destroying a pickup during the tutorial jumps the tutorial to hint 11.
 		if (!GV.TutorialIsOver) {
-			TuuuuCt.PodskazkaNumber = 11;
+			TutCtrl.PodskazkaNumber = 11;
 		}
 	}
 }

@@ -8,7 +8,7 @@ public class GameSpeedChanger : MonoBehaviour {
 	public float[] myValues;//Значение скоростей
 	public Sprite[] marks;//Спрайты кнопки (показывают скорость игры)
 	public bool pauseMark;//Это кнопка пауза?
-	private GloabalVars mmmyGlobV;//Глобальные переменные
+	private GloabalVars myGlobV;//Глобальные переменные
 	private GameSounds GmSounds;
 	private AudioSource mus;
 	private TutorialController TrlCt;
@@ -23,14 +23,14 @@ public class GameSpeedChanger : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		startScale = transform.localScale;//Размер скейла кнопки
-		mmmyGlobV = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
+		myGlobV = GameObject.FindGameObjectWithTag ("GlobalVars").GetComponent<GloabalVars> ();
 		GmSounds = GameObject.FindGameObjectWithTag ("SoundsInGame").GetComponent<GameSounds> ();
 		mus = GameObject.FindGameObjectWithTag ("MusicInGame").GetComponent<AudioSource> ();//Music
 		TrlCt = GameObject.FindGameObjectWithTag ("TutorialController").GetComponent<TutorialController> ();
 	}
 	void MyMouseDown () {
 		GmSounds.PlaySound (clickSound, 1f);//Играем звук клика
-		if (!mmmyGlobV.TutorialIsOver) {
+		if (!myGlobV.TutorialIsOver) {
 				TrlCt.PodskazkaNumber ++;//Обновляем индецифиактор обучения
 		}
 				if (TapZone) {//если кнопка это тап зона бота
@@ -38,34 +38,34 @@ public class GameSpeedChanger : MonoBehaviour {
 			// warning; with one it only closes the bonus window.
 			if(bonusObg == null)
 			   {
-						mmmyGlobV.pause = false;//Включить игру
-						if (mmmyGlobV.WhatToDisable [0].activeInHierarchy) {//Если объект для конфигурации бота активен
-								mmmyGlobV.warningwin = false;//Выключить предупреждение активно
-								mmmyGlobV.WhatToDisable [0].SetActive (false);//Выключить объект
+						myGlobV.pause = false;//Включить игру
+						if (myGlobV.WhatToDisable [0].activeInHierarchy) {//Если объект для конфигурации бота активен
+								myGlobV.warningwin = false;//Выключить предупреждение активно
+								myGlobV.WhatToDisable [0].SetActive (false);//Выключить объект
 						}
 				}
 			else{
-				mmmyGlobV.bonuswinactiv = false;//Иначе если бонус не пуст, то выключить активный бонус
+				myGlobV.bonuswinactiv = false;//Иначе если бонус не пуст, то выключить активный бонус
 			}
 						mus.UnPause ();//Включить музыку
 				} else if (pauseMark) {//Если кнопка это пауза, то выключить музыку и начать паузу, выключить эффекты
 						// Pause opens the bonus window instead when a bonus object is set and
 						// neither pause nor warning is active.
-						if (bonusObg != null && !mmmyGlobV.pause && !mmmyGlobV.warningwin) {
-								mmmyGlobV.bonuswinactiv = true;
-						} else if (!mmmyGlobV.bonuswinactiv && !mmmyGlobV.warningwin) {
-								mmmyGlobV.pause = true;
+						if (bonusObg != null && !myGlobV.pause && !myGlobV.warningwin) {
+								myGlobV.bonuswinactiv = true;
+						} else if (!myGlobV.bonuswinactiv && !myGlobV.warningwin) {
+								myGlobV.pause = true;
 						}
 						mus.Pause ();
 						supPPart.SetActive (false);
 				} else {//Иначе если это скорость игры
-			if(!mmmyGlobV.bonuswinactiv){
+			if(!myGlobV.bonuswinactiv){
 						transform.localScale = startScale + new Vector3 (0.2f, 0.2f, 0.2f);
 						// While paused a click only unpauses; the speed moves on only when not
 						// paused.
-						if (!mmmyGlobV.pause) {
+						if (!myGlobV.pause) {
 								GetComponent<SpriteRenderer> ().sprite = marks [valueNum];//Меняем спрайты
-								mmmyGlobV.SpeedOfGame = myValues [valueNum];//Меняем скорость
+								myGlobV.SpeedOfGame = myValues [valueNum];//Меняем скорость
 								// valueNum starts at 1, so the first click picks the second speed,
 								// wrapping to 0 after the last.
 								if (valueNum < myValues.Length - 1) {
@@ -74,23 +74,23 @@ public class GameSpeedChanger : MonoBehaviour {
 										valueNum = 0;//Чтение массива с значениями скорости
 								}
 						}
-						if (mmmyGlobV.pause) {
+						if (myGlobV.pause) {
 								mus.UnPause ();//Если была пауза, то она убирается
 						}
-						mmmyGlobV.pause = false;
+						myGlobV.pause = false;
 				}
 		}
 	}
 	void Update () {
 				if (!TapZone) {
 						if (transform.localScale.x > startScale.x) {
-								transform.localScale -= new Vector3 (1, 1, 1) * (Time.deltaTime / mmmyGlobV.SpeedOfGame);
+								transform.localScale -= new Vector3 (1, 1, 1) * (Time.deltaTime / myGlobV.SpeedOfGame);
 						}
 				}
 				//Пауза на кнопку esc
-		if (mmmyGlobV.TutorialIsOver && bonusObg == null && !mmmyGlobV.warningwin && !mmmyGlobV.bonuswinactiv && Input.GetKeyDown (KeyCode.Escape) && pauseMark) {
-						mmmyGlobV.pause = !mmmyGlobV.pause;
-						if (mmmyGlobV.pause) {
+		if (myGlobV.TutorialIsOver && bonusObg == null && !myGlobV.warningwin && !myGlobV.bonuswinactiv && Input.GetKeyDown (KeyCode.Escape) && pauseMark) {
+						myGlobV.pause = !myGlobV.pause;
+						if (myGlobV.pause) {
 								mus.Pause ();	
 						} else {
 								mus.UnPause ();

@@ -13,7 +13,7 @@ public class History : MonoBehaviour {
     public GameObject lmarker;
     float t;
     public TextMesh[] valsMehs;
-    GlobalSave glSVae;
+    GlobalSave glSv;
     LevelsEditor lev;
     public AudioClip clickSound;
     AudioSource au;
@@ -55,7 +55,7 @@ public class History : MonoBehaviour {
         }
         else
         {
-            glSVae = GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
+            glSv = GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
             lev = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
             // Shows the result panel matching the mode: 5 hard, 6 endless, 4 otherwise.
             if (lev.modchanged == "GOD")
@@ -202,7 +202,7 @@ public class History : MonoBehaviour {
                 {
                     // Endless mode shows the endless experience from save slot 170; other modes
                     // use slot 1. Crystals come from slot 50.
-                    float val = int.Parse(glSVae.whatToSave[170]);
+                    float val = int.Parse(glSv.whatToSave[170]);
                     if (val >= 1000)
                     {
                         valsMehs[0].text = ((Mathf.Floor(val / 100) * 100) / 1000).ToString() + "k";
@@ -214,7 +214,7 @@ public class History : MonoBehaviour {
                 }
                 else
                 {
-                    float val = int.Parse(glSVae.whatToSave[1]);
+                    float val = int.Parse(glSv.whatToSave[1]);
                     if (val >= 1000)
                     {
                         valsMehs[0].text = ((Mathf.Floor(val / 100) * 100) / 1000).ToString() + "k";
@@ -224,13 +224,13 @@ public class History : MonoBehaviour {
                         valsMehs[0].text = val.ToString();
                     }
                 }
-                valsMehs[1].text = glSVae.whatToSave[50];
+                valsMehs[1].text = glSv.whatToSave[50];
             }
             if (valsMehs[2].transform.parent.gameObject.activeInHierarchy)
             {
                 if (GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>().modchanged == "ENDLESS")
                 {
-                    float val = int.Parse(glSVae.whatToSave[170]);
+                    float val = int.Parse(glSv.whatToSave[170]);
                     if (val >= 1000)
                     {
                         valsMehs[2].text = ((Mathf.Floor(val / 100) * 100) / 1000).ToString() + "k";
@@ -242,7 +242,7 @@ public class History : MonoBehaviour {
                 }
                 else
                 {
-                    float val = int.Parse(glSVae.whatToSave[1]);
+                    float val = int.Parse(glSv.whatToSave[1]);
                     if (val >= 1000)
                     {
                         valsMehs[2].text = ((Mathf.Floor(val / 100) * 100) / 1000).ToString() + "k";
@@ -252,7 +252,7 @@ public class History : MonoBehaviour {
                         valsMehs[2].text = val.ToString();
                     }
                 }
-                valsMehs[3].text = glSVae.whatToSave[50];
+                valsMehs[3].text = glSv.whatToSave[50];
             }
         }
     }

@@ -10,15 +10,15 @@ public class LanguageController : MonoBehaviour
 	public string[] RusianText;
 	public string LangChanged;
 	public bool dontChagne;
-	private LevelsEditor levelEddittorr;
+	private LevelsEditor levelEditor;
 
 	// Use this for initialization
 	void Start ()
 	{
 	
 		if (GameObject.FindGameObjectWithTag ("levelEditor") != null) {
-			levelEddittorr = GameObject.FindGameObjectWithTag ("levelEditor").GetComponent<LevelsEditor> ();
-			LangChanged = levelEddittorr.GameLanguage;
+			levelEditor = GameObject.FindGameObjectWithTag ("levelEditor").GetComponent<LevelsEditor> ();
+			LangChanged = levelEditor.GameLanguage;
 		}
 		// When dontChagne is set the text is left as it is, and LangChanged is only read by other
 		// scripts.

@@ -6,12 +6,12 @@ using UnityEngine;
 public class Poison : MonoBehaviour {
     public float PoisonDamage, poisoinDuration, PoisSpeed;
     private float atackTimer;
-    private GloabalVars GGB;
+    private GloabalVars GlobVar;
     // Use this for initialization
     void Start() {
-        GGB = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
+        GlobVar = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
         // Lifetime is scaled by game speed, so poisoinDuration 4 at speed 2 lasts 8 seconds.
-        Destroy(gameObject, poisoinDuration * GGB.SpeedOfGame);
+        Destroy(gameObject, poisoinDuration * GlobVar.SpeedOfGame);
     }
 
     // Update is called once per frame

@@ -26,32 +26,32 @@ public class SuperPower : MonoBehaviour {
 	public AudioClip[] SupPowerSound;
 	private GameObject er;
 	private GameObject obg;
-	GloabalVars GlobalVarrr;
+	GloabalVars GlobalVar;
 	GameSounds GmSounds;
-	private TutorialController TuCtrllll;
+	private TutorialController TuCtrl;
 	private float emtyPos;
 	private float c;
 
 	void Start () {
-		GlobalVarrr = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
+		GlobalVar = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
 		GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
-		TuCtrllll = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
+		TuCtrl = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
 	}
 
 	/// <summary>
 	/// The tutorial hint advances on every click, including a failed purchase.
 	/// </summary>
 	void MyMouseDown(){
-		if(!GlobalVarrr.TutorialIsOver){
-			TuCtrllll.PodskazkaNumber++;
+		if(!GlobalVar.TutorialIsOver){
+			TuCtrl.PodskazkaNumber++;
 		}
 		if (SuperPowerType == typeOfPower.cancel) {
 			transform.parent.gameObject.SetActive(false);
 			GmSounds.PlaySound(SupPowerSound[0], 1.0f);
 		}
-		else if(GlobalVarrr.PlExperience >= regExp){
+		else if(GlobalVar.PlExperience >= regExp){
 			GmSounds.PlaySound(SupPowerSound[0], 1.0f);
-			GlobalVarrr.PlExperience -= regExp;
+			GlobalVar.PlExperience -= regExp;
 			// The new price is the old one plus 70%, rounded. For example, 100 becomes 170, then
 			// 170 + 119 = 289.
 			regExp += Mathf.RoundToInt(0.7f * regExp);			

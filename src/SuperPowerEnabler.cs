@@ -14,14 +14,14 @@ public class SuperPowerEnabler : MonoBehaviour {
 	public bool startCountKD;
 	public AudioClip SPSound;
 	GameSounds GmSounds;
-	private GloabalVars GlobalVarrrr;
+	private GloabalVars GlobalVar;
 	private float KoolDown = 10;
 	private float startKdTimer;
 	private TutorialController TuCtrl;
 	int l = 1;
 
 	void Start () {
-		GlobalVarrrr = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
+		GlobalVar = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
 		GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
 		TuCtrl = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
 		startKdTimer = KoolDown;
@@ -49,11 +49,11 @@ public class SuperPowerEnabler : MonoBehaviour {
 	}
 
 	void MyMouseDown(){
-		if (PowerIsReady && !GlobalVarrrr.pause) {
+		if (PowerIsReady && !GlobalVar.pause) {
 			GmSounds.PlaySound(SPSound, 1.0f);
 			GetComponentInChildren<SpriteRenderer>().color = ClickedCol;
 			SupPowerObect.SetActive (true);
-			if(!GlobalVarrrr.TutorialIsOver){
+			if(!GlobalVar.TutorialIsOver){
 				TuCtrl.PodskazkaNumber++;
 			}
 			l = 1;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TutoriakStrelki : MonoBehaviour {
 
 	private TutorialController TuCt;
-	private GloabalVars GGBBBB;
+	private GloabalVars GlobVar;
 	public bool IsContGameBut;
 	public AudioClip UI__Click;
 	private GameSounds GmSounds;
@@ -12,7 +12,7 @@ public class TutoriakStrelki : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		TuCt = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
-		GGBBBB = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
+		GlobVar = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent <GloabalVars>();
 		GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
 		acss = GameObject.FindGameObjectWithTag("Achivements").GetComponent <Achieves>();
 	}
@@ -26,7 +26,7 @@ public class TutoriakStrelki : MonoBehaviour {
 		if (IsContGameBut) {
 			GmSounds.StButPlay(0, 1.0f);
 			acss.SetAchivInMyGame (Achievements.achievement_finish_tutorial);
-			GGBBBB.TutorialIsOver = true;
+			GlobVar.TutorialIsOver = true;
 		}
 		else{
 			GmSounds.StButPlay(1, 1.0f);

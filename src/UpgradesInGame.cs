@@ -20,7 +20,7 @@ public class UpgradesInGame : MonoBehaviour {
 	public bool warndeact;
 	private GloabalVars GloVa;
 	private LevelsEditor YrE;
-	private AudioSource muusi;
+	private AudioSource mus;
 	private GameSounds GmSounds;
 	private GameObject err;
 	private TutorialController TCt;
@@ -30,7 +30,7 @@ public class UpgradesInGame : MonoBehaviour {
 		GloVa = GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
 		GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
 		TCt = GameObject.FindGameObjectWithTag("TutorialController").GetComponent <TutorialController>();
-		muusi = GameObject.FindGameObjectWithTag("MusicInGame").GetComponent <AudioSource>();
+		mus = GameObject.FindGameObjectWithTag("MusicInGame").GetComponent <AudioSource>();
 		YrE = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
 		// In ENDLESS mode the plain upgrade button recomputes its price at start from the current
 		// MaxPlMozgi.
@@ -81,7 +81,7 @@ public class UpgradesInGame : MonoBehaviour {
 										}
 										
 										GmSounds.PlaySound(uiclick[0], 1.0f);
-										muusi.UnPause ();
+										mus.UnPause ();
 										// A purchase closes the bonus window and resumes the
 										// music.
 										GloVa.bonuswinactiv = false;
@@ -122,7 +122,7 @@ public class UpgradesInGame : MonoBehaviour {
 
 		else if (warndeact) {
 			GloVa.warningwin = false;
-			muusi.UnPause();
+			mus.UnPause();
 			gameObject.SetActive(false);
 		}
 

@@ -18,7 +18,7 @@ public class ZomKillSmoke : MonoBehaviour {
     public float maxRotVal;
     public GameObject tgr;
     private GameObject[] targs;
-    private GameSounds gggssou;
+    private GameSounds GmSounds;
     private GameObject bull;
     private float soundTimer;
     private float deatTimer;
@@ -26,7 +26,7 @@ public class ZomKillSmoke : MonoBehaviour {
     private int musc = 1;
     // Use this for initialization
     void Start () {
-        gggssou = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
+        GmSounds = GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
         YE = GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
         if (fireSpawner == true) {
             stDmg = damg;
@@ -58,7 +58,7 @@ public class ZomKillSmoke : MonoBehaviour {
                     }
                     if (FireGunDeActive == true) {
                         if (musc > 0) {
-                            gggssou.PlaySound(snds[1], 2f);
+                            GmSounds.PlaySound(snds[1], 2f);
                             musc = 0;
                         }
                         if (transform.localEulerAngles.z > 0 && transform.localEulerAngles.z < 200) {
@@ -80,7 +80,7 @@ public class ZomKillSmoke : MonoBehaviour {
                             timer += Time.deltaTime;
                             soundTimer += Time.deltaTime;
                             if (soundTimer > SSV / fireGunSpeed) {
-                                gggssou.PlaySound(snds[0], 1f);
+                                GmSounds.PlaySound(snds[0], 1f);
                                 soundTimer = 0f;
                             }
                             if (timer > 1f / fireGunSpeed) {

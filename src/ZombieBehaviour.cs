@@ -55,7 +55,7 @@ public class ZombieBehaviour : MonoBehaviour
 	private float soundTimer;
 
 	private GlobalSave globSave;
-	private LevelsEditor leeveeelEd;
+	private LevelsEditor levelEd;
 	private BotSpawnerAI MyCreater;
 	private GameSounds GmSounds;
 
@@ -85,28 +85,28 @@ public class ZombieBehaviour : MonoBehaviour
 	{
 		globSave=GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
 		GlVar=GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>();
-		leeveeelEd=GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
+		levelEd=GameObject.FindGameObjectWithTag("levelEditor").GetComponent<LevelsEditor>();
 		GmSounds=GameObject.FindGameObjectWithTag("SoundsInGame").GetComponent<GameSounds>();
 		MyCreater=GameObject.FindGameObjectWithTag("BotSpAI").GetComponent<BotSpawnerAI>();
 		// Level-driven units scale with CurrentLevel; player units scale with the upgrade counts
 		// read from the save.
 		if(botType==1){
-			MyHP+=progresKoeficents[0]*leeveeelEd.CurrentLevel*1.5f;
-			Yron+=progresKoeficents[1]*leeveeelEd.CurrentLevel*1.5f;
-			Speed+=progresKoeficents[2]*leeveeelEd.CurrentLevel*1.5f;
-			atacSpeed+=progresKoeficents[3]*leeveeelEd.CurrentLevel*1.5f;
+			MyHP+=progresKoeficents[0]*levelEd.CurrentLevel*1.5f;
+			Yron+=progresKoeficents[1]*levelEd.CurrentLevel*1.5f;
+			Speed+=progresKoeficents[2]*levelEd.CurrentLevel*1.5f;
+			atacSpeed+=progresKoeficents[3]*levelEd.CurrentLevel*1.5f;
 			// Levels below 5 also shrink HP and damage, e.g. level 2 gives 0.4+0.2 = 0.6 of the
 			// scaled value.
-			if(leeveeelEd.CurrentLevel<5){
-				MyHP=MyHP*(0.4f+leeveeelEd.CurrentLevel*0.1f);
-				Yron=Yron*(0.4f+leeveeelEd.CurrentLevel*0.1f);
+			if(levelEd.CurrentLevel<5){
+				MyHP=MyHP*(0.4f+levelEd.CurrentLevel*0.1f);
+				Yron=Yron*(0.4f+levelEd.CurrentLevel*0.1f);
 			}
 			if(boss==false){
-				if(leeveeelEd.modchanged=="ENDLESS"){
+				if(levelEd.modchanged=="ENDLESS"){
 					GlVar.maxEndUnForWave+=1;
 				}
 			}else{
-				if(leeveeelEd.modchanged=="ENDLESS"){
+				if(levelEd.modchanged=="ENDLESS"){
 					GlVar.maxEndUnForWave+=5;
 				}
 			}
@@ -115,7 +115,7 @@ public class ZombieBehaviour : MonoBehaviour
 			// damage and attack speed; ModeType moves the whole set up by 146.
 			MyHP+=progresKoeficents[0]*globSave.GetInt(2+expForMe*4+146*(GlVar.ModeType? 1 : 0));
 			Yron+=progresKoeficents[1]*globSave.GetInt(4+expForMe*4+146*(GlVar.ModeType? 1 : 0));
-			if(BotTalants==botSposobnost.kamikadze && leeveeelEd.modchanged=="ENDLESS"){
+			if(BotTalants==botSposobnost.kamikadze && levelEd.modchanged=="ENDLESS"){
 				// Endless kamikaze damage is cut to 70% and rounded down to a multiple of 10, e.g.
 				// 57 becomes floor(3.99)*10 = 30.
 				Yron=Mathf.Floor(0.07f*Yron)*10;
@@ -170,7 +170,7 @@ public class ZombieBehaviour : MonoBehaviour
 				for(int i=0;i<createdEXPS.Length;i++){
 					Vector3 somEpos=new Vector3(transform.position.x+Random.Range(-1f,1f),transform.parent.position.y+Random.Range(-0.3f,0.3f),0f);
 					createdEXPS[i]=Instantiate(expColected,new Vector3(somEpos.x,somEpos.y,-2),transform.rotation)as GameObject;
-					if(leeveeelEd.modchanged=="ENDLESS"){
+					if(levelEd.modchanged=="ENDLESS"){
 						// In endless mode this runs once per pickup and overwrites expForMe, so
 						// each later pickup is worth less, e.g. 10 gives 8, then 6, then 5.
 						expForMe=Mathf.RoundToInt(0.8f*expForMe);
@@ -187,11 +187,11 @@ public class ZombieBehaviour : MonoBehaviour
 					if(MyCreater.createdUnits>0){
 						MyCreater.createdUnits-=1;
 					}
-				if(leeveeelEd.modchanged=="ENDLESS"){
+				if(levelEd.modchanged=="ENDLESS"){
 					GlVar.totalLikls+=1;
 					}				}else{
 
-					if(leeveeelEd.modchanged=="ENDLESS"){
+					if(levelEd.modchanged=="ENDLESS"){
 					GlVar.totalLikls+=5;
 
 				}

@@ -128,13 +128,13 @@ public class ZombieUpgradeController : MonoBehaviour {
 			// Each stat is the base value plus its coefficient times the points bought beyond the
 			// unit's starting point in stCurCh, truncated to one decimal. For example 0.35 * 3 =
 			// 1.05, which truncates to 1.0 and is then added to the base.
-			float zabka =
+			float damage =
 				(int)(UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().progresKoeficents [1] * (currentCharacteristic [2] - stCurCh [ExperimentalUnitNumber * 4 + 2]) * 10) / 10f
 				+ UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().Yron;
 			if (UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().BotTalants == ZombieBehaviour.botSposobnost.kamikadze && lev.modchanged == "ENDLESS") {
 				// Kamikaze damage in endless mode is cut to 7 percent and floored to a multiple of
 				// 10, for example 250 becomes floor(17.5) * 10 = 170.
-				zabka = Mathf.Floor (0.07f * zabka) * 10;
+				damage = Mathf.Floor (0.07f * damage) * 10;
 			}
 			UpgrCharMeshs [0].text =
 			((int)(UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().progresKoeficents [0] * (currentCharacteristic [0] - stCurCh [ExperimentalUnitNumber * 4]) * 10) / 10f
@@ -143,7 +143,7 @@ public class ZombieUpgradeController : MonoBehaviour {
 			((int)(UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().progresKoeficents [2] * (currentCharacteristic [1] - stCurCh [ExperimentalUnitNumber * 4 + 1]) * 10) / 10f
 			 + UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().Speed).ToString ();
 			UpgrCharMeshs [2].text =
-			zabka.ToString ();
+			damage.ToString ();
 			UpgrCharMeshs [3].text =
 			((int)(UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().progresKoeficents [3] * (currentCharacteristic [3] - stCurCh [ExperimentalUnitNumber * 4 + 3]) * 10) / 10f
 			 + UpgrPrefabs [ExperimentalUnitNumber].GetComponent<ZombieBehaviour> ().atacSpeed).ToString ();
