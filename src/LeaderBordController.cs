@@ -95,26 +95,26 @@ public class LeaderBordController : MonoBehaviour {
 							}
 						if(GetComponent<LanguageController>().LangChanged=="Eng")
 							{
-							   // CurrentLevel-2 is used as the number of waves survived, with cc
-							   // giving the total kills over those waves.
+							   // CurrentLevel-2 is used as the number of waves survived, with
+							   // TotalKills giving the total kills over those waves.
 							   scoremeshs[8].text="Experienced waves: "+(YrEd.CurrentLevel-2).ToString()
-								+"\nKills: \n -Current wave: "+curkils+"\n -All waves: "+(cc(YrEd.CurrentLevel-2)).ToString()+"\nCoins: "+"\n -For kills: "+curkils+"*"+dopmoneyendless.ToString()+"="+vals[0]+"\n -Collected: "+vals[1]+"\n -Total for wave: "+vals[2];
+								+"\nKills: \n -Current wave: "+curkils+"\n -All waves: "+(TotalKills(YrEd.CurrentLevel-2)).ToString()+"\nCoins: "+"\n -For kills: "+curkils+"*"+dopmoneyendless.ToString()+"="+vals[0]+"\n -Collected: "+vals[1]+"\n -Total for wave: "+vals[2];
 							}
 						else
 							{
 							scoremeshs[8].text="Пережитые волны: "+(YrEd.CurrentLevel-2).ToString()
-								+"\nУбийства: \n -Текущая волна: "+curkils+"\n -Все волны: "+(cc(YrEd.CurrentLevel-2)).ToString()+"\nМонеты: "+"\n -За убийства: "+curkils+"*"+dopmoneyendless.ToString()+"="+vals[0]+"\n -Собранные: "+vals[1]+"\n -Всего за волну: "+vals[2];
+								+"\nУбийства: \n -Текущая волна: "+curkils+"\n -Все волны: "+(TotalKills(YrEd.CurrentLevel-2)).ToString()+"\nМонеты: "+"\n -За убийства: "+curkils+"*"+dopmoneyendless.ToString()+"="+vals[0]+"\n -Собранные: "+vals[1]+"\n -Всего за волну: "+vals[2];
 							}
 						}
 					else
 						{
 							if(GetComponent<LanguageController>().LangChanged=="Eng")
 							{
-								scoremeshs[8].text="YOUR ARMY DEFEATED!\nExperienced waves: "+(YrEd.CurrentLevel-2).ToString()+"\nSlain enemies: "+(cc(YrEd.CurrentLevel-2)).ToString();
+								scoremeshs[8].text="YOUR ARMY DEFEATED!\nExperienced waves: "+(YrEd.CurrentLevel-2).ToString()+"\nSlain enemies: "+(TotalKills(YrEd.CurrentLevel-2)).ToString();
 							}
 							else
 								{
-								scoremeshs[8].text="ВАША АРМИЯ РАЗГРОМЛЕНА!\nПережитые волны "+(YrEd.CurrentLevel-2).ToString()+"\nУбитые противники "+(cc(YrEd.CurrentLevel-2)).ToString();
+								scoremeshs[8].text="ВАША АРМИЯ РАЗГРОМЛЕНА!\nПережитые волны "+(YrEd.CurrentLevel-2).ToString()+"\nУбитые противники "+(TotalKills(YrEd.CurrentLevel-2)).ToString();
 								}
 						}
 					}
@@ -146,7 +146,7 @@ public class LeaderBordController : MonoBehaviour {
 				gs.whatToSave[207]="0";
 				YrEd.expRange2=0;
 				gs.Saving();
-				SetWinTime((long)cc(YrEd.CurrentLevel-2),1);
+				SetWinTime(TotalKills(YrEd.CurrentLevel-2),1);
 			}
 			else
 			{
@@ -162,8 +162,7 @@ public class LeaderBordController : MonoBehaviour {
 		public void SetWinTime(long val,int thistp)
 		{
 		myAn.enabled=true;
-			int mins=0;
-			int secs=0;
+			int bracket=0;
 
 
 		scoremeshs[2].gameObject.SetActive(false);
@@ -181,44 +180,44 @@ public class LeaderBordController : MonoBehaviour {
 		}
 		if (YrEd.modchanged=="GOD")
 			{
-			// secs picks the first time bracket whose limit is above val. If val is beyond every
-			// bracket it takes the last, slowest one.
-			secs=deltsgod.Length-1;
+			// bracket is the first time bracket whose limit is above val. If val is beyond every
+			// bracket it is the last, slowest one.
+			bracket=deltsgod.Length-1;
 			for(int i=0; i<deltsgod.Length; i++)
 				{
 					if(val<deltsgod[i])
 						{
-							secs=i;
+							bracket=i;
 						break;
 					}
 				}
 			// Reward = experience + (bracket limit - time) * bonus rate + flat bracket coins, all
 			// times doubleMoney. E.g. limit 120, time 100, rate 5, flat 300, exp 50 -> 50+100+300
 			// = 450.
-			coines=(gb.PlExperience+((deltsgod[secs]-Mathf.RoundToInt((float)val))*bonusvalsgod[secs])+coinsfortimesgod[secs])*doubleMoney;
+			coines=(gb.PlExperience+((deltsgod[bracket]-Mathf.RoundToInt(val))*bonusvalsgod[bracket])+coinsfortimesgod[bracket])*doubleMoney;
 			if(!achs.SetScoreInMyGame("LEADERBOARD_GOD_ID",val,"GOD"))
 				{
 				}
 			// The doubling is divided back out, so only the base amount is added here; the ad
 			// callback adds the bonus part.
-			YrEd.expRange+=(int)(coines/doubleMoney);
+			YrEd.expRange+=coines/doubleMoney;
 
 			string[] vals=new string[4];
-			if(coinsfortimesgod[secs]>=1000)
+			if(coinsfortimesgod[bracket]>=1000)
 				{
-				vals[0]=(Mathf.Floor((coinsfortimesgod[secs])/100)*100/1000).ToString()+"k";
+				vals[0]=(Mathf.Floor((coinsfortimesgod[bracket])/100)*100/1000).ToString()+"k";
 				}
 			else
 				{
-				vals[0]=(coinsfortimesgod[secs]).ToString();
+				vals[0]=(coinsfortimesgod[bracket]).ToString();
 				}
-			if(((deltsgod[secs]-Mathf.RoundToInt((float)val))*bonusvalsgod[secs])>=1000)
+			if(((deltsgod[bracket]-Mathf.RoundToInt(val))*bonusvalsgod[bracket])>=1000)
 				{
-				vals[1]=(Mathf.Floor(((deltsgod[secs]-Mathf.RoundToInt((float)val))*bonusvalsgod[secs])/100)*100/1000).ToString()+"k";
+				vals[1]=(Mathf.Floor(((deltsgod[bracket]-Mathf.RoundToInt(val))*bonusvalsgod[bracket])/100)*100/1000).ToString()+"k";
 				}
 			else
 				{
-				vals[1]=((deltsgod[secs]-Mathf.RoundToInt((float)val))*bonusvalsgod[secs]).ToString();
+				vals[1]=((deltsgod[bracket]-Mathf.RoundToInt(val))*bonusvalsgod[bracket]).ToString();
 				}
 			if(gb.PlExperience>=1000)
 				{
@@ -247,7 +246,7 @@ public class LeaderBordController : MonoBehaviour {
 			}
 		if (YrEd.modchanged=="ENDLESS")
 			{
-			if(!achs.SetScoreInMyGame("LEADERBOARD_ENDLESS_ID",cc(YrEd.CurrentLevel-2),"ENDLESS"))
+			if(!achs.SetScoreInMyGame("LEADERBOARD_ENDLESS_ID",TotalKills(YrEd.CurrentLevel-2),"ENDLESS"))
 			{
 			}
 			scoremeshs[8].gameObject.SetActive(true);
@@ -260,26 +259,26 @@ public class LeaderBordController : MonoBehaviour {
 			// Kills for the current wave: 20*1.3^(wave-1), rounded to a multiple of 5, e.g. level
 			// 5 -> 20*1.69 = 33.8 -> 35.
 			curkils=(Mathf.RoundToInt((20*Mathf.Pow(1.3f,(YrEd.CurrentLevel-3)))/5f)*5);
-			int numss=10;
+			int rateStep=10;
 			// The coin rate is rounded coarser on early waves: steps of 10 up to wave 10, 5 up to
 			// wave 20, then 1.
 			if(YrEd.CurrentLevel-2>10)
 			{
-			numss=5;
+			rateStep=5;
 			}
 			if(YrEd.CurrentLevel-2>20)
 			{
-			numss=1;
+			rateStep=1;
 			}
 			// A random 4000-8000 coin pot is split over the kills. Integer division can give 0, so
 			// the rate is raised to at least 1.
-			dopmoneyendless=(Mathf.RoundToInt((Random.Range(4000,8000)/curkils/numss))*numss);
+			dopmoneyendless=(Mathf.RoundToInt((Random.Range(4000,8000)/curkils/rateStep))*rateStep);
 			if(dopmoneyendless==0)
 				{
 					dopmoneyendless=1;
 				}
 			coines=(gb.PlExperience+(curkils*dopmoneyendless))*doubleMoney;
-			YrEd.expRange2+=(int)(coines/doubleMoney);
+			YrEd.expRange2+=coines/doubleMoney;
 			scoremeshs[3].transform.parent.GetComponent<BoxCollider2D>().enabled=true;
 			}
 			}
@@ -314,8 +313,8 @@ public class LeaderBordController : MonoBehaviour {
 			int mins=0;
 		int secs=0;
 		// Splits seconds into minutes and seconds, e.g. 125 -> 2 and 5, shown as "02:05".
-		int curMins=Mathf.RoundToInt((float)cursc)/60;
-		int curSecs=Mathf.RoundToInt((float)cursc)-(60*curMins);
+		int curMins=Mathf.RoundToInt(cursc)/60;
+		int curSecs=Mathf.RoundToInt(cursc)-(60*curMins);
 
 
 		if(YrEd.modchanged=="GOD")
@@ -383,18 +382,16 @@ public class LeaderBordController : MonoBehaviour {
 				scoremeshs[1].gameObject.SetActive(false);
 				scoremeshs[2].gameObject.SetActive(val);
 				scoremeshs[0].text=gs.GetInt(206).ToString();
-				scoremeshs[6].text=cc(YrEd.CurrentLevel-2).ToString();
+				scoremeshs[6].text=TotalKills(YrEd.CurrentLevel-2).ToString();
 			}
 	}
 	/// <summary>
 	/// Kills summed over n waves as a geometric series: 20*(1.3^n-1)/0.3, rounded to a multiple of
 	/// 5, plus gb.totalLikls.
 	/// </summary>
-	public int cc(int n)
+	public int TotalKills(int n)
 		{
-			float sum=0;
-				
-				sum = (20 * (Mathf.Pow(1.3f,n) - 1)) / 0.29999995f;
+			float sum = (20 * (Mathf.Pow(1.3f,n) - 1)) / (1.3f - 1f);
             return (Mathf.RoundToInt((sum/5))*5+gb.totalLikls);
 
 

@@ -174,9 +174,9 @@ public class ResultsTests : Game
         Assert.InRange(lb.dopmoneyendless, 4000 / 30 / 10 * 10 - 10, 8000 / 25 + 10);
         Assert.Equal(10 + 25 * lb.dopmoneyendless, Editor.expRange2);
         Assert.Equal(crystals + 2, Editor.cristals);
-        Assert.Equal(lb.cc(2).ToString(), SlotFile(1)[206]);
-        Assert.StartsWith("Experienced waves: 2\nKills: \n -Current wave: 25\n -All waves: " + lb.cc(2), lb.scoremeshs[8].text);
-        Assert.Equal(new[] { 0, 20, 45, 80 }, new[] { 0, 1, 2, 3 }.Select(n => lb.cc(n) - b.Vars.totalLikls));
+        Assert.Equal(lb.TotalKills(2).ToString(), SlotFile(1)[206]);
+        Assert.StartsWith("Experienced waves: 2\nKills: \n -Current wave: 25\n -All waves: " + lb.TotalKills(2), lb.scoremeshs[8].text);
+        Assert.Equal(new[] { 0, 20, 45, 80 }, new[] { 0, 1, 2, 3 }.Select(n => lb.TotalKills(n) - b.Vars.totalLikls));
 
         ButtonBehaviour restart = Builders.Button(ButtonBehaviour.buttonType.restartBut, b.Camera.transform.FindChild("HUD"), 7, -4, 2000);
         restart.LMark = lb.gameObject;
