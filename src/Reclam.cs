@@ -4,7 +4,7 @@ using AppodealAds.Unity.Api;
 
 /// <summary>
 /// One script for several ad buttons; myReclamType decides how a click and the rewarded-video
-/// callbacks act. 128 is the Appodeal ad type passed on every call.
+/// callbacks act. Every Appodeal call is for its rewarded video (Appodeal.REWARDED_VIDEO).
 /// </summary>
 public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdListener
     {
@@ -34,9 +34,9 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
             if (gs.GetInt (0) > 0)
                 {
                 int gettRand=Random.Range (0, 200);
-                if (gettRand > 170 && Appodeal.isLoaded (128))
+                if (gettRand > 170 && Appodeal.isLoaded (Appodeal.REWARDED_VIDEO))
                     {
-                    Appodeal.show (128);
+                    Appodeal.show (Appodeal.REWARDED_VIDEO);
                     }
                 }
             }
@@ -91,7 +91,7 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
         //RECLAMS\\
         if (myReclamType != reclTp.ReclamAdnancer)
             {
-            if (Appodeal.isLoaded(128))
+            if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
                 {
                 if (myReclamType == reclTp.bonusgeter)
                     {
@@ -104,7 +104,7 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 							// is shown in its place.
 							if(!GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>().magnitActivated)
 								{
-									Appodeal.show (128);
+									Appodeal.show (Appodeal.REWARDED_VIDEO);
 								}
 							else
 								{
@@ -117,7 +117,7 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 						{
 							if(!GameObject.FindGameObjectWithTag("GlobalVars").GetComponent<GloabalVars>().doublecoinsact)
 								{
-									Appodeal.show (128);
+									Appodeal.show (Appodeal.REWARDED_VIDEO);
 								}
 							else
 								{
@@ -128,12 +128,12 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 						}
 					if(addMonVall==102)
 						{
-							Appodeal.show (128);
+							Appodeal.show (Appodeal.REWARDED_VIDEO);
 						}
                 }
                 else
                     {
-                    Appodeal.show (128);
+                    Appodeal.show (Appodeal.REWARDED_VIDEO);
                     }
                 }
             else
@@ -284,11 +284,11 @@ public class Reclam : MonoBehaviour, AppodealAds.Unity.Common.IRewardedVideoAdLi
 			/// </summary>
 			public IEnumerator AutoLoadRec()
 				{
-				while(!Appodeal.isLoaded (128))
+				while(!Appodeal.isLoaded (Appodeal.REWARDED_VIDEO))
 					{
-						Appodeal.initialize (appKey, 128);
+						Appodeal.initialize (appKey, Appodeal.REWARDED_VIDEO);
 				yield return null;
 					}
-					yield return Appodeal.isLoaded (128);
+					yield return Appodeal.isLoaded (Appodeal.REWARDED_VIDEO);
 				}
 }

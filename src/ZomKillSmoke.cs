@@ -151,6 +151,6 @@ public class ZomKillSmoke : MonoBehaviour {
         float cat2 = Mathf.Abs(transform.position.y - tg.position.y);
         // Elevation angle in degrees from the x and y gaps; equal gaps give 45, a zero x gap gives
         // 90.
-        return Mathf.Atan(cat2 / cat1)*57.29578f;
+        return Mathf.Atan(cat2 / cat1)*Mathf.Rad2Deg;
     }
 }
