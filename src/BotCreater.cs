@@ -35,7 +35,7 @@ public class BotCreater : MonoBehaviour {
 		myAnim = GetComponentInChildren<Animator> ();
 		// Animation speed is the inverse of the wait, so one animation cycle lasts one spawn
 		// delay; a wait of 2 gives speed 0.5.
-		myAnim.speed = 1.0f / (WaitPromegutok / 1.0f);
+		myAnim.speed = 1.0f / WaitPromegutok;
 	}
 
 	void MyMouseDown(){
@@ -114,7 +114,7 @@ public class BotCreater : MonoBehaviour {
 			{
 				TC.PodskazkaNumber ++;
 				// Freezes the game so the next tutorial hint can be shown.
-				Time.timeScale = 0f;;
+				Time.timeScale = 0f;
 			}
 			GmSounds.PlaySound(ZMSpAudio[1], 1f);
 			//Clon

@@ -32,8 +32,8 @@ public class GlobalSave : MonoBehaviour{
                 Saving();
             }
             playerDataPath = Application.persistentDataPath + "/savedGames" + i.ToString() + ".gd";
-            string[] te = System.IO.File.ReadAllLines(playerDataPath);
-            if (te.Length < saves.Length)
+            string[] lines = System.IO.File.ReadAllLines(playerDataPath);
+            if (lines.Length < saves.Length)
             {
                 ReadData();
                 // Only the lines present in the file are copied over, so the newer entries keep
@@ -89,7 +89,7 @@ public class GlobalSave : MonoBehaviour{
         {
             writer.WriteLine(whatToSave[i]);
         }
-        writer. Flush();;
+        writer.Flush();
         writer.Close();
        
     }
@@ -112,9 +112,9 @@ public class GlobalSave : MonoBehaviour{
     /// <summary>
     /// Switches the active slot and loads it into both arrays.
     /// </summary>
-    public void ChangeDataPath(int llll)
+    public void ChangeDataPath(int slotNumber)
     {
-        playerDataPath = Application.persistentDataPath + "/savedGames"+llll.ToString()+".gd";
+        playerDataPath = Application.persistentDataPath + "/savedGames"+slotNumber.ToString()+".gd";
         ReadData();
         for (int i = 0; i < whatToSave.Length; i++)
         {

@@ -24,10 +24,10 @@ public class TowerHP : MonoBehaviour {
             if (TowerType == 1) {
                 // Campaign scaling by level: enemy tower +50% of base per level, the other +25%;
                 // level 4 gives 3x and 2x.
-                THP += THP * (float)levEtor.CurrentLevel /2;            
+                THP += THP * levEtor.CurrentLevel /2;            
             }
 			else {
-            THP += THP * (float)levEtor.CurrentLevel /4f;
+            THP += THP * levEtor.CurrentLevel /4f;
             }
         }
         // Bar length is measured against health after scaling.
