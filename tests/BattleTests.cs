@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 to 21: the battle's clock and HUD, the zombies, the level's army, combat and towers.
+// The battle's clock and HUD, the zombies, the level's army, combat and towers.
 public class BattleTests : Game
 {
     static ZombieBehaviour Spawn(GameObject prefab, float x)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22 to 30: buildings, pickups, powers, in-battle upgrades, speed, tutorial, camera, weather, screen.
+// Buildings, pickups, powers, in-battle upgrades, speed, tutorial, camera, weather, screen.
 public class ControlsTests : Game
 {
     static T Hud<T>(Battle b, string name, float x, float y) where T : MonoBehaviour, new()

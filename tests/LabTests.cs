@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Kind = LabButton.BType;
 
-// Job 33: the laboratory.
+// The laboratory.
 public class LabTests : Game
 {
     ZombieUpgradeController lab;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 13 and 15: level map, regions, backgrounds.
+// Level map, regions, backgrounds.
 public class MapTests : Game
 {
     void Reached(int maxLevel)

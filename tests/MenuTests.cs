@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Button = ButtonBehaviour.buttonType;
 
-// Jobs 3, 4, 5, 6, 9, 10 and 11: intro, loading, menu buttons, controllers, snow, links, sharing.
+// Intro, loading, menu buttons, controllers, snow, links, sharing.
 public class MenuTests : Game
 {
     StartScene Intro(out GameObject menu)

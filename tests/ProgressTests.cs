@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 7, 8, 37 and 38: save slots, language, options, analytics, progress.
+// Save slots, language, options, analytics, progress.
 public class ProgressTests : Game
 {
     void Progress(int slot, int level, int coins, int crystals, DateTime spin)

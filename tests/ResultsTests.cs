@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 31 and 32: level results, hard and endless results, leaderboards.
+// Level results, hard and endless results, leaderboards.
 public class ResultsTests : Game
 {
     internal static FinalScoreCounter Counter(Transform parent, bool isStats, GameObject stats)

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Kind = RuletkaCard.CardType;
 
-// Job 16: the daily roulette.
+// The daily roulette.
 public class RouletteTests : Game
 {
     Ruletka Open(int coins, int crystals, int tries, params Kind[] kinds)

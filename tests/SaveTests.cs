@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 1: the save files.
+// The save files.
 public class SaveTests : Game
 {
     [Fact]

@@ -5,7 +5,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 34, 35 and 36: achievements and sign-in, rewarded ads, the shop.
+// Achievements and sign-in, rewarded ads, the shop.
 public class ServicesTests : Game
 {
     [Fact]
