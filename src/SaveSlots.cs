@@ -54,8 +54,7 @@ public class SaveSlots : MonoBehaviour {
         {
             gs.ChangeDataPath(i);
             // A slot counts as empty when it still has 0 coins and 15 gems, the values a new slot
-            // starts with. This reads gs.saves after only switching the path, without calling
-            // ReadData again.
+            // starts with. ChangeDataPath has just read the slot, so gs.saves holds its own values.
             if (gs.saves[1] == "0" && gs.saves[50] == "15")
             {
                 if (isrus == false)
