@@ -132,7 +132,7 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 			
 			// Timers store a moment in game seconds; the boss check fires once that moment is more
-			// than botp seconds ahead of the clock, so starting 60 and 30 seconds ahead gives the
+			// than eventInterval seconds ahead of the clock, so starting 60 and 30 seconds ahead gives the
 			// first boss and first weapon shortly after the level begins.
 			bossTimer = GloabVa.MinsInGame * 60f + GloabVa.SecondsInGame + 60f;
 			bossTimer2 = GloabVa.MinsInGame * 60f + GloabVa.SecondsInGame + 30f;
@@ -310,14 +310,14 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 				// Interval in seconds between boss and weapon events: 60 normally, 30 in GOD,
 				// minus 10 per extra ENDLESS minute, never below 10.
-				int botp = 60 - 30 * (YrovenEditor.modchanged == "GOD" ? 1 : 0) - Mathf.RoundToInt(GloabVa.dopmin * 60f + GloabVa.dopsec)/ 60 * 10 * (YrovenEditor.modchanged == "ENDLESS" ? 1 : 0);
-					if (botp < 10)
-						botp = 10;
+				int eventInterval = 60 - 30 * (YrovenEditor.modchanged == "GOD" ? 1 : 0) - Mathf.RoundToInt(GloabVa.dopmin * 60f + GloabVa.dopsec)/ 60 * 10 * (YrovenEditor.modchanged == "ENDLESS" ? 1 : 0);
+					if (eventInterval < 10)
+						eventInterval = 10;
 
 			
 
 
-			if (bossTimer2 - ( GloabVa.MinsInGame * 60 + GloabVa.SecondsInGame) > botp){
+			if (bossTimer2 - ( GloabVa.MinsInGame * 60 + GloabVa.SecondsInGame) > eventInterval){
 
 				
 
@@ -363,7 +363,7 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 
 
-			if (bossTimer - ( GloabVa.MinsInGame * 60 + GloabVa.SecondsInGame) > botp){
+			if (bossTimer - ( GloabVa.MinsInGame * 60 + GloabVa.SecondsInGame) > eventInterval){
 
 
 				

@@ -21,8 +21,8 @@ public class LevelsEditor : MonoBehaviour {
 	private GlobalSave globSave;
 	private GoogleAnalyticsV3 gan;
 	private GloabalVars GloV;
-	private int addMR2;
-	private int addMR=1;
+	private int winSaveDue;
+	private int winUncounted=1;
 
 	void Start () 
 	{
@@ -67,28 +67,29 @@ public class LevelsEditor : MonoBehaviour {
 				{
 					GloV.TutorialIsOver = true;
 				}
-				addMR=1;
-				addMR2=0;
+				winUncounted=1;
+				winSaveDue=0;
 			}
 		if (Application.loadedLevel == 0 || Application.loadedLevel == 2) 
 			{
 				globSave.ReadData();
 				maxLevel=globSave.GetInt(0);
 			}
-		// addMR to addMR2 lets a win cause just one save per round, made once gameFinished is set.
-		if (GloV != null && GloV.ExpCount && GloV.PlayerWin && addMR > 0) 
+		// winUncounted hands over to winSaveDue, so a win causes just one save per round, made once
+		// gameFinished is set.
+		if (GloV != null && GloV.ExpCount && GloV.PlayerWin && winUncounted > 0) 
 			{
-				addMR2 = 1;
-				addMR = 0;
+				winSaveDue = 1;
+				winUncounted = 0;
 			}
-		if (gameFinished && addMR2 > 0) 
+		if (gameFinished && winSaveDue > 0) 
 			{
 				globSave.whatToSave[0]=maxLevel.ToString();
 				globSave.whatToSave[1]=expRange.ToString();
 				globSave.whatToSave[170]=expRange2.ToString();
 				globSave.whatToSave[50]=cristals.ToString();
 				globSave.BroadcastMessage("Saving");
-				addMR2=0;
+				winSaveDue=0;
 			}
 	}
 	public void LanguageChanging()

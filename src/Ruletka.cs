@@ -25,7 +25,7 @@ public class Ruletka : MonoBehaviour {
     private float DrSpeed=1;
     private bool beganMove;
     private float dir;
-    private int AR=1;
+    private int awardDue=1;
     void Start(){
         glS=GameObject.FindGameObjectWithTag("GlobalSave").GetComponent<GlobalSave>();
         glS.ReadData();
@@ -62,8 +62,8 @@ public class Ruletka : MonoBehaviour {
             DrSpeed=0;
             for (int a=0;a<line.childCount;a++){
                 if (Mathf.Abs(line.GetChild(a).position.x-CardsSpPnts[7].position.x)<4f){    
-                    // AR is set back to 1 by each swipe, so one spin awards exactly once.
-                    if (AR>0){
+                    // awardDue is set back to 1 by each swipe, so one spin awards exactly once.
+                    if (awardDue>0){
                         SetObg=line.GetChild(a);
                         if (SetObg.GetComponent<RuletkaCard>().CrdTp==RuletkaCard.CardType.Cristal){
                             glS.whatToSave[50]=(glS.GetInt(50)+SetObg.GetComponent<RuletkaCard>().Price).ToString();
@@ -118,7 +118,7 @@ public class Ruletka : MonoBehaviour {
                         glS.whatToSave[56]=(now.Second).ToString();
                         glS.whatToSave[57]=(popitok).ToString();
                         glS.Saving();
-                        AR=0;
+                        awardDue=0;
                     }
                 }
             }
@@ -166,7 +166,7 @@ public class Ruletka : MonoBehaviour {
                     if (swipeValue<250){DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/10);}
                     else{DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/20);}
                     // Starting a spin hides every result label and stops the snap.
-                    dir=-1;AR=1;popitok--;valuesMeshs[2].transform.parent.gameObject.SetActive(false);
+                    dir=-1;awardDue=1;popitok--;valuesMeshs[2].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[3].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[5].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[7].transform.parent.gameObject.SetActive(false);
@@ -179,7 +179,7 @@ public class Ruletka : MonoBehaviour {
                     if (swipeValue<-150){beganMove=true;
                       if (swipeValue>-250){DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/10);}
                     else{DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/20);}
-                        dir=1;AR=1;popitok--;
+                        dir=1;awardDue=1;popitok--;
                         valuesMeshs[2].transform.parent.gameObject.SetActive(false);
                         valuesMeshs[3].transform.parent.gameObject.SetActive(false);
                         valuesMeshs[5].transform.parent.gameObject.SetActive(false);
@@ -204,7 +204,7 @@ public class Ruletka : MonoBehaviour {
                 if (swipeValue>150){beganMove=true;
                     if (swipeValue<250){DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/10);}
                     else{DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/20);}
-                    dir=-1;AR=1;popitok--;valuesMeshs[2].transform.parent.gameObject.SetActive(false);
+                    dir=-1;awardDue=1;popitok--;valuesMeshs[2].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[3].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[5].transform.parent.gameObject.SetActive(false);
                     valuesMeshs[6].gameObject.SetActive(false);
@@ -218,7 +218,7 @@ public class Ruletka : MonoBehaviour {
                     if (swipeValue<-150){beganMove=true;
                       if (swipeValue>-250){DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/10);}
                     else{DrSpeed=Mathf.Round(Mathf.Abs(swipeValue)/20);}
-                        dir=1;AR=1;popitok--;
+                        dir=1;awardDue=1;popitok--;
                         valuesMeshs[2].transform.parent.gameObject.SetActive(false);
                         valuesMeshs[3].transform.parent.gameObject.SetActive(false);
                         valuesMeshs[5].transform.parent.gameObject.SetActive(false);

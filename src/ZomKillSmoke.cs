@@ -134,13 +134,13 @@ public class ZomKillSmoke : MonoBehaviour {
     }
     //будет поварачиваться в зависимости от расположения зомби
     private void RotGun(Transform tg) {
-        float toer = countRotRan(tg);
+        float targetAngle = countRotRan(tg);
         // Angles over 200 are below 0 through wrap-around, so these turn back up; upward turning
         // stops at maxRotVal.
-        if  (transform.localEulerAngles.z < toer && transform.localEulerAngles.z < maxRotVal || transform.localEulerAngles.z > 200) {
+        if  (transform.localEulerAngles.z < targetAngle && transform.localEulerAngles.z < maxRotVal || transform.localEulerAngles.z > 200) {
             transform.Rotate(new Vector3(0, 0, (40 * Time.deltaTime)));
         }
-        if (transform.localEulerAngles.z > toer) {
+        if (transform.localEulerAngles.z > targetAngle) {
             if (transform.localEulerAngles.z < 200) {
                 transform.Rotate(new Vector3(0, 0, (-40 * Time.deltaTime)));
             }
