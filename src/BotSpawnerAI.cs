@@ -132,8 +132,8 @@ public class BotSpawnerAI : MonoBehaviour {
 			
 			
 			// Timers store a moment in game seconds; the boss check fires once that moment is more
-			// than eventInterval seconds ahead of the clock, so starting 60 and 30 seconds ahead gives the
-			// first boss and first weapon shortly after the level begins.
+			// than eventInterval seconds ahead of the clock, so starting 60 and 30 seconds ahead
+			// gives the first boss and first weapon shortly after the level begins.
 			bossTimer = GloabVa.MinsInGame * 60f + GloabVa.SecondsInGame + 60f;
 			bossTimer2 = GloabVa.MinsInGame * 60f + GloabVa.SecondsInGame + 30f;
 			
