@@ -300,7 +300,7 @@ public class BotSpawnerAI : MonoBehaviour {
 					
 					}
 				
-				if (Targs.Count > 4 && rezervFireGun > 0){
+				if (Targs.Count > 4 && rezervFireGun > 0 && !voorugenie[2].GetComponent<ZomKillSmoke>().GunActivated){
 						
 						activarevoorug("firegun");
 						rezervFireGun --;

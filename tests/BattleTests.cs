@@ -294,6 +294,10 @@ public class BattleTests : Game
         Assert.True(smoke.GetComponent<ParticleSystem>().startSize < 3f);
         Host.Run(2.5f);
         Assert.True(smoke == null);
+        Spawn(b.ZombiePrefab, 5f).Speed = 0;
+        Host.Run(2f);
+        Assert.True(gun.GunActivated);
+        Assert.NotNull(Named("GunShot(Clone)"));
     }
 
     [Fact]
